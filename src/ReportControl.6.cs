@@ -420,14 +420,5 @@ namespace Imaging.Reports
             base.OnHelpRequested(hevent);
         }
         #endregion
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
     }
 }

@@ -109,7 +109,6 @@ namespace Imaging.Reports
                                                        "Default Measurements","Default Treatment Simulation", "Default Superimposition"};
 
         #region designer controls
-        private IContainer components;
         private MenuStrip mnuStrip;
         private ToolStrip toolStrip;
         private ToolStripMenuItem fileToolStripMenuItem;
@@ -119,7 +118,7 @@ namespace Imaging.Reports
         private ToolStripMenuItem editToolStripMenuItem;
         private ToolStripMenuItem mnuFilePrint;
         private ToolStripSeparator mnuFileExitSeparator;
-        private PrintDialog printDialog;
+        private System.Windows.Forms.PrintDialog printDialog;
         private ToolStripComboBox toolStripZoomCombo;
         private ToolStripButton toolBtnAddImage;
         private ToolStripButton toolBtnAddLabel;
@@ -644,7 +643,7 @@ namespace Imaging.Reports
         {
             foreach (ReportPage page in _ReportPages)
             {
-                List<ReportLabel> labels = page.GetLabelObjects();
+                ReportLabel[] labels = page.GetLabelObjects();
                 foreach (ReportLabel rl in labels)
                 {
                     rl.Visible = visible;
@@ -656,7 +655,7 @@ namespace Imaging.Reports
         {
             foreach (ReportPage page in _ReportPages)
             {
-                List<ReportImage> images = page.GetImageObjects();
+                ReportImage[] images = page.GetImageObjects();
                 foreach (ReportImage ri in images)
                 {
                     // Only images loaded from file are toggled here; photos from the patient
@@ -673,7 +672,7 @@ namespace Imaging.Reports
         {
             foreach (ReportPage page in _ReportPages)
             {
-                List<ReportImage> images = page.GetImageObjects();
+                ReportImage[] images = page.GetImageObjects();
                 foreach (ReportImage ri in images)
                 {
                     ri.ShowPlaceHolder = visible;
@@ -688,7 +687,7 @@ namespace Imaging.Reports
             this._ShowImageAnnotations = visible;
             foreach (ReportPage page in _ReportPages)
             {
-                List<ReportImage> images = page.GetImageObjects();
+                ReportImage[] images = page.GetImageObjects();
                 foreach (ReportImage ri in images)
                 {
                     ri.ShowAnnotations = visible;
@@ -696,7 +695,7 @@ namespace Imaging.Reports
 
                 // Images nested inside groups are not returned by GetImageObjects, so each group's
                 // children are walked separately to apply the same setting.
-                List<ReportObjectGroup> rogs = page.GetGroupObjects();
+                ReportObjectGroup[] rogs = page.GetGroupObjects();
                 foreach(ReportObjectGroup rog in rogs)
                 {
                     List<ReportObjectBase> subs = rog.GetChildObjects();
@@ -716,13 +715,13 @@ namespace Imaging.Reports
             this._ShowImageAnonymizers = visible;
             foreach (ReportPage page in _ReportPages)
             {
-                List<ReportImage> images = page.GetImageObjects();
+                ReportImage[] images = page.GetImageObjects();
                 foreach (ReportImage ri in images)
                 {
                     ri.ShowAnonymizers = visible;
                 }
 
-                List<ReportObjectGroup> rogs = page.GetGroupObjects();
+                ReportObjectGroup[] rogs = page.GetGroupObjects();
                 foreach (ReportObjectGroup rog in rogs)
                 {
                     List<ReportObjectBase> subs = rog.GetChildObjects();

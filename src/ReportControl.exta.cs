@@ -325,9 +325,9 @@ namespace Imaging.Reports
                 newImg.MisarioPatientID = "";
                 newImg.MisarioPatientTimepoint = -1;
 
-                // AutoSelect leaves the image's own default timepoint. A Custom timepoint also
-                // carries its name.
-                if (layoutImage.Timepoint != Imaging.Reports.ReportObjects.ReportObjectDesignatedTimepoint.AutoSelect)
+                // An entry without a timepoint (left at Current) keeps the image's own default
+                // timepoint. A Custom timepoint also carries its name.
+                if (layoutImage.Timepoint != Imaging.Reports.ReportObjects.ReportObjectDesignatedTimepoint.Current)
                 {
                     newImg.DesignatedTimepoint = layoutImage.Timepoint;
                     if (layoutImage.Timepoint == Imaging.Reports.ReportObjects.ReportObjectDesignatedTimepoint.Custom)

@@ -276,10 +276,12 @@ namespace Imaging.Reports
                     break;
 
                 case "patientfirstnamepossessive":
+                {
                     // Loads the patient from the database on every use. This value is not cached.
                     SQL.Patient pat = SQL.Patient.GetPatient(PatientID);
                     output = pat.FirstName + "'s";
                     break;
+                }
                 case "patientnorm":
                     // Numbers outside 1 to 9, including the default 0, print "N/A".
                     switch (_PatientNorm)

@@ -101,7 +101,7 @@ namespace Imaging.Reports.ReportObjects
             return copy;
             }
 
-        internal override ContextMenu GetContextMenu(Leadtools.Drawing.PageUnit unit)
+        internal override ContextMenu GetContextMenu(PageUnit unit)
             {
             ContextMenu msg = new ContextMenu();
 
