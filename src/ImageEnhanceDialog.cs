@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Imaging.Reports.ReportObjects;
 using Imaging.Reports.GraphicsUtil;
 using Leadtools.ImageProcessing;
-using Leadtools.ImageProcessing.Color;
 
 namespace Imaging.Reports
 {

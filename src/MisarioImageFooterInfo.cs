@@ -260,7 +260,7 @@ namespace Imaging.Reports
 				TGAFooter.DevDirOffset = br.ReadInt32();
 				TGAFooter.ExtAreaOffset = br.ReadInt32();
 				TGAFooter.Signature = br.ReadBytes(18);
-				string Sig = BitConverter.ToString(TGAFooter.Signature);
+				string Sig = Encoding.ASCII.GetString(TGAFooter.Signature);
 				if (Sig.StartsWith("TRUEVISION-XFILE") == true)
 				{
 					MemoryStream ms = new MemoryStream();
@@ -291,6 +291,11 @@ namespace Imaging.Reports
 					Int16 numEntries = br.ReadInt16();
 					if (numEntries > 0)
 					{
+						// The directory follows the (possibly new) image bytes; blocks are packed
+						// back to back after the count and the entries, in entry order.
+						TGAFooter.DevDirOffset = (int)ms.Length;
+						ms_bw.Write(numEntries);
+						nFile = TGAFooter.DevDirOffset + numEntries * 10 + 2;
 						DevDirEntry[] devItems = new DevDirEntry[numEntries];
 						for (int nItem = 0; nItem < numEntries; nItem++)
 						{
@@ -313,17 +318,18 @@ namespace Imaging.Reports
 									// tag is in our editing cache
 									// write new tag and update new size
 									ms_bw.Write(BitConverter.GetBytes((Int16)entry.tag));
-									// The old offset is kept here even when the size changes.
-									ms_bw.Write(BitConverter.GetBytes(devItems[nItem].offset));
+									ms_bw.Write(BitConverter.GetBytes(nFile));
 									ms_bw.Write(BitConverter.GetBytes(entry.Data.Length));
+									nFile += entry.Data.Length;
 									break;
 								}
 							}
 							if (tagWritten == false)
 							{
 								ms_bw.Write(BitConverter.GetBytes(devItems[nItem].tag));
-								ms_bw.Write(BitConverter.GetBytes(devItems[nItem].offset));
+								ms_bw.Write(BitConverter.GetBytes(nFile));
 								ms_bw.Write(BitConverter.GetBytes(devItems[nItem].size));
+								nFile += devItems[nItem].size;
 							}
 						}
 						for (int nItem = 0; nItem < numEntries; nItem++)
@@ -335,6 +341,7 @@ namespace Imaging.Reports
 								{
 									// tag is in our editing cache
 									// write new tag
+									tagWritten = true;
 									ms_bw.Write(entry.Data);
 								}
 							}
@@ -357,7 +364,7 @@ namespace Imaging.Reports
 
 						// write out
 						fs = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
-						// Reads from the stream's current position.
+						ms.Seek(0, SeekOrigin.Begin);
 						BinaryReader newbr = new BinaryReader(ms);
 						fs.Write(newbr.ReadBytes((int)ms.Length), 0, (int)ms.Length);
 						fs.Close();

@@ -690,7 +690,7 @@ namespace Imaging.Reports
         public static PageSetupData GetPageSetup()
         {
             //Switch based on the mode
-            if(LayoutMode.Mode == LayoutMode.LayoutModes.LayoutModePatient)
+            if(LayoutMode.Mode == EditingMode.Reporting_3D)
             {
                 //Patient mode
                 return GetSingleton().PageSetup;
@@ -709,7 +709,7 @@ namespace Imaging.Reports
         public static void SetPageSetup(PageSetupData pageSettings)
         {
             //Switch based on the mode
-            if (LayoutMode.Mode == LayoutMode.LayoutModes.LayoutModePatient)
+            if (LayoutMode.Mode == EditingMode.Reporting_3D)
             {
                 //Patient mode
                 GetSingleton().PageSetup = pageSettings;

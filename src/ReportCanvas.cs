@@ -270,7 +270,7 @@ namespace Imaging.Reports
          else
             mnuImageListShowHide.Text = "Show";
          // Hide option menus if viewing only
-         if (LayoutMode.Mode != LayoutMode.LayoutModeType.Layout)
+         if (LayoutMode.Mode != EditingMode.Layouts_2D)
          {
             optionsToolStripMenuItem.Visible = false;
             toolStripSeparator8.Visible = false;

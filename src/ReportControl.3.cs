@@ -75,10 +75,10 @@ namespace Imaging.Reports
                             System.Drawing.Size sz = rp.Draw(null, new System.Drawing.Point(DispMargin - _HScrollOffset, top), maxWidth, false);
 
                             int curLeft = left;
-                            if (LayoutMode.Mode == ReportViewMode.LayoutMode.Preview)
+                            if (LayoutMode.Mode == EditingMode.Layouts_2D)
                             {
-                                // In Preview mode, a page narrower than the usable client width is
-                                // centered. For example, with client width 1000, SCROLLBAR_WIDTH
+                                // In 2D layout mode, as in OnPaint, a page narrower than the usable
+                                // client width is centered. For example, with client width 1000, SCROLLBAR_WIDTH
                                 // 20, sz.Width 600 and DispMargin 40, left moves right by (980 -
                                 // 600 - 80) / 2 = 150. The same offset must be applied everywhere
                                 // a point is mapped to a page, or clicks miss what is drawn.
@@ -129,7 +129,7 @@ namespace Imaging.Reports
                         System.Drawing.Size sz = rp.Draw(null, new System.Drawing.Point(DispMargin - _HScrollOffset, top), maxWidth, false);
 
                         int curLeft = left;
-                        if (LayoutMode.Mode == ReportViewMode.LayoutMode.Preview)
+                        if (LayoutMode.Mode == EditingMode.Layouts_2D)
                         {
                              if (sz.Width < this.ClientRectangle.Width - SCROLLBAR_WIDTH)
                             { curLeft += (this.ClientRectangle.Width - SCROLLBAR_WIDTH - sz.Width - DispMargin * 2) / 2; }
@@ -289,7 +289,7 @@ namespace Imaging.Reports
                     System.Drawing.Size sz = rp.Draw(null, new System.Drawing.Point(DispMargin - _HScrollOffset, top), maxWidth, false);
 
                     int curLeft = left;
-                    if (LayoutMode.Mode == ReportViewMode.LayoutMode.Preview)
+                    if (LayoutMode.Mode == EditingMode.Layouts_2D)
                     {
                         if (sz.Width < this.ClientRectangle.Width - SCROLLBAR_WIDTH)
                         { curLeft += (this.ClientRectangle.Width - SCROLLBAR_WIDTH - sz.Width - DispMargin * 2) / 2; }
@@ -388,7 +388,7 @@ namespace Imaging.Reports
                         System.Drawing.Size sz = rp.Draw(null, new System.Drawing.Point(DispMargin - _HScrollOffset, top), maxWidth, false);
 
                         int curLeft = left;
-                        if (LayoutMode.Mode == ReportViewMode.LayoutMode.Preview)
+                        if (LayoutMode.Mode == EditingMode.Layouts_2D)
                         {
                             if (sz.Width < this.ClientRectangle.Width - SCROLLBAR_WIDTH)
                             { curLeft += (this.ClientRectangle.Width - SCROLLBAR_WIDTH - sz.Width - DispMargin * 2) / 2; }
@@ -418,7 +418,7 @@ namespace Imaging.Reports
                             System.Drawing.Size sz = rp.Draw(null, new System.Drawing.Point(DispMargin - _HScrollOffset, top), maxWidth, false);
 
                             int curLeft = left;
-                            if (LayoutMode.Mode == ReportViewMode.LayoutMode.Preview)
+                            if (LayoutMode.Mode == EditingMode.Layouts_2D)
                             {
                                 if (sz.Width < this.ClientRectangle.Width - SCROLLBAR_WIDTH)
                                 { curLeft += (this.ClientRectangle.Width - SCROLLBAR_WIDTH - sz.Width - DispMargin * 2) / 2; }
@@ -469,7 +469,7 @@ namespace Imaging.Reports
                     System.Drawing.Size sz = rp.Draw(null, new System.Drawing.Point(DispMargin - _HScrollOffset, top), maxWidth, false);
 
                     int curLeft = left;
-                    if (LayoutMode.Mode == ReportViewMode.LayoutMode.Preview)
+                    if (LayoutMode.Mode == EditingMode.Layouts_2D)
                     {
                         if (sz.Width < this.ClientRectangle.Width - SCROLLBAR_WIDTH)
                         { curLeft += (this.ClientRectangle.Width - SCROLLBAR_WIDTH - sz.Width - DispMargin * 2) / 2; }

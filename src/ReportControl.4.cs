@@ -7,10 +7,8 @@ using System.Drawing.Printing;
 using System.Diagnostics;
 
 using Imaging.Reports.ReportObjects;
-using Imaging.Reports.FileIO;
 
 using Imaging.SQL;
-using Imaging.SQL.Methods;
 
 namespace Imaging.Reports
 {

@@ -404,7 +404,7 @@ namespace Imaging.Reports
         {
             string chmFilePath = ZalneDor.GetIniString("Environment", "SYS") + "\\misario.chm";
 
-            if (LayoutMode.Mode == LayoutModeType.Report)
+            if (LayoutMode.Mode == EditingMode.Reporting_3D)
             {
                 Help.ShowHelp(this, chmFilePath, HelpNavigator.Topic, @"Misario_Imaging_Help/3DReports/Reports.htm");
             }

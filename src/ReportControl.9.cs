@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using System.Drawing.Printing;
 using Leadtools;
 using Imaging.Reports.ReportObjects;
-using Imaging.Reports.Dialogs;
 using Imaging.Ceph;
-using Imaging.Reports.Dialogs.ReportProperties;
-using Imaging.Reports.Dialogs.Tables;
 
 
 namespace Imaging.Reports

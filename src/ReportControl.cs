@@ -9,12 +9,10 @@ using System.Xml;
 using System.Runtime.InteropServices;
 
 using Imaging.Reports.ReportObjects;
-using Imaging.UTILITY;
 using Imaging.SQL;
 using Leadtools;
 using Leadtools.Codecs;
 using Leadtools.ImageProcessing;
-using Leadtools.ImageProcessing.Color;
 using System.ComponentModel;
 using Imaging.Reports.PDF;
 using System.IO;
@@ -77,7 +75,7 @@ namespace Imaging.Reports
         private List<ReportObjectBase> _SelectedObjects = new List<ReportObjectBase>();
         private bool _DraggingSelected = false;
         private ReportObjectBase _ResizeTarget = null;
-        private DragDirection _ResizeDirection = DragDirection.NONE;
+        private DragDirection _ResizeDirection = DragDirection.None;
         private bool _Resizing = false;
         private bool _Shifting11Image = false;
         private Point _DragPoint = new Point(0, 0);

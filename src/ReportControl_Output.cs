@@ -7,8 +7,6 @@ using Leadtools;
 using Leadtools.Codecs;
 using Leadtools.Drawing;
 using Imaging.Reports.ReportObjects;
-using Imaging.Reports.CustomMisarioControls;
-using Imaging.Reports.MisarioTables;
 using Imaging.SQL;
 using System.Threading;
 using System.IO;

@@ -3,15 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Media;
-using LEAD = Leadtools;
 using Leadtools.Codecs;
 using Leadtools.ImageProcessing;
 using DG = System.Drawing;
-using Leadtools.ImageProcessing.Color;
-using LeadSystemHelper = Imaging.Ceph.Common.Helpers.LeadSystemHelper;
-using LSHTools = Imaging.Ceph.Common.Helpers.LeadSystemHelper.LeadToolsLicenses;
-using Imaging.Reports.LeadTools;
-using Imaging.Utility.Helpers;
 
 namespace Imaging.Reports.AnnotationDialog
 {

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;   // DllVersionInfo
 
 using System.Windows.Forms.VisualStyles;           // visual styles
 using System.Drawing.Drawing2D;                    // resize
-using Imaging.Utility.Common;
 
 namespace Imaging.Reports.GraphicsUtil
 {

@@ -348,7 +348,7 @@ namespace Imaging.Reports.ReportObjects
                         if (File.Exists(filePath))
                         {
                             ReportImage img = new ReportImage(Guid.NewGuid());
-                            img.SetImageType(ImageType.Misario, ImageSession.CurrentFolderListing);
+                            img.SetImageType(0, 1);
                             img.MisarioPatientID = patientID;
                             img.MisarioPatientTimepoint = timepoint;
                             if (img.HasCephData)

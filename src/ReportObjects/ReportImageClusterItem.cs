@@ -1,6 +1,5 @@
 using System.IO;
 using Leadtools.Codecs;
-using Imaging.Reports.Utilities;
 using Leadtools;
 using Leadtools.ImageProcessing.Effects;
 

@@ -123,7 +123,7 @@ namespace Imaging.Reports.ReportObjects
 				}
 
 				// Time points
-				if (LayoutMode.Mode != LayoutModeType.Report)
+				if (LayoutMode.Mode != EditingMode.Reporting_3D)
 				{
 					// Outside Report mode, the rulers and the 3D source are hidden and the
 					// timepoint and default-flag controls are filled. In Report mode those two are

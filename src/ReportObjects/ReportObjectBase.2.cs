@@ -12,7 +12,6 @@ namespace Imaging.Reports.ReportObjects
 
     using Leadtools;
     using Leadtools.Codecs;
-    using Leadtools.ImageProcessing.Color;
 
     /// <summary>
     /// None means the object has no default layout slot; Left and Right pick a side slot.

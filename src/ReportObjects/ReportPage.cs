@@ -630,7 +630,7 @@ namespace Imaging.Reports.ReportObjects
                 }
 
                 //Draw the page number if in layout mode
-                if (LayoutMode.Mode == Imaging.Reports.LayoutMode.Layout)
+                if (LayoutMode.Mode == EditingMode.Layouts_2D)
                 {
                     //dont do it if its the only page in a report
                     if (Parent.GetPageCount() > 1 || OptionsContainer.GetDrawSinglePageNumbers())
@@ -649,7 +649,7 @@ namespace Imaging.Reports.ReportObjects
 
 
                 //Draw the footer text if in layout mode
-                if (LayoutMode.Mode == Imaging.Reports.LayoutMode.Layout)
+                if (LayoutMode.Mode == EditingMode.Layouts_2D)
                 {
                     SizeF stringSize = g.MeasureString("Produced on the Brightvale Capture System", FontFactory.CreateFont("Verdana", 6 * _DPI / g.DpiX, FontStyle.Italic));
                     float x = Math.Max(.5f, PageSetup.HardMarginLeft);
@@ -869,7 +869,7 @@ namespace Imaging.Reports.ReportObjects
             }
 
             //Draw the page number if in layout mode
-            if (LayoutMode.Mode == Imaging.Reports.LayoutMode.Layout)
+            if (LayoutMode.Mode == EditingMode.Layouts_2D)
             {
                 //dont do it if its the only page in a report
                 if (Parent.GetPageCount() > 1 || OptionsContainer.GetDrawSinglePageNumbers())
@@ -887,7 +887,7 @@ namespace Imaging.Reports.ReportObjects
             }
 
             //Draw the footer text if in layout mode
-            if (LayoutMode.Mode == Imaging.Reports.LayoutMode.Layout)
+            if (LayoutMode.Mode == EditingMode.Layouts_2D)
             {
                 SizeF stringSize = g.MeasureString("Produced on the Brightvale Capture System", FontFactory.CreateFont("Verdana", 6 * g.DpiX / DPI, FontStyle.Italic));
                 float x = Math.Max(.5f, e.PageSettings.HardMarginX * .01f);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Xml;
-using Imaging.Reports.Utilities;
 
 namespace Imaging.Reports.ReportObjects
 {

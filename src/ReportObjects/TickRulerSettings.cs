@@ -1,7 +1,6 @@
 using System.Xml;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Imaging.Utility.Graphing;
 namespace Imaging.Reports.ReportObjects
 {
     /// <summary>

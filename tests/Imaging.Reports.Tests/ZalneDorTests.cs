@@ -59,6 +59,7 @@ namespace Imaging.Reports.Tests
 
             Assert.Equal(new[] { "Size", "Copies", "Duplex" }, keys);
             Assert.Equal("abc", entries["Copies"]);
+            ZalneDor.GetIniString("Environment", "Working", false);
             Assert.Equal("/data/work\\Data\\Layouts", ZalneDor.GetLayoutsFolder());
         }
     }

@@ -71,6 +71,9 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 _Singleton.Focus();
 
                 bool bIsSuspended = _Singleton.globalZoom.IsSuspended;
+                // Built before the old lens is disposed: under Mono a new ContextMenuStrip takes the
+                // handle of the running modal form, which is still the old lens.
+                QuickZoomForm newZoom = new QuickZoomForm(_Singleton.mConfiguration);
                 // empty the zoom box to free the resources
                 if (_Singleton.globalZoom != null)
                 {
@@ -78,7 +81,7 @@ namespace Imaging.Reports.ImageUtil.Magnify
                     _Singleton.globalZoom.Dispose();
                 }
 
-                _Singleton.globalZoom = new QuickZoomForm(_Singleton.mConfiguration);
+                _Singleton.globalZoom = newZoom;
                 _Singleton.globalZoom.ShowDialog(new WindowWrapper(QuickZoomForm.mainHandle));
                 // After a suspend ends the modal loop, the same form is shown again at its place,
                 // without blocking.

@@ -1,0 +1,8 @@
+namespace Imaging.Reports
+{
+    public enum PageOrientation
+    {
+        Portrait,
+        Landscape
+    }
+}
