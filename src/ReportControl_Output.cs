@@ -270,7 +270,16 @@ namespace Imaging.Reports
             pd.PrintPage += new PrintPageEventHandler(printDoc_PrintPage);
 
             // draw each page to the printer's measurement graphics
-            Graphics g = printerSettings.CreateMeasurementGraphics();
+            Graphics g;
+            try
+            {
+                g = printerSettings.CreateMeasurementGraphics();
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's System.Drawing has no printer measurement graphics; a bitmap's stands in.
+                g = Graphics.FromImage(new Bitmap(1, 1));
+            }
             ReportPage page;
             for (int i = 0; i < this._ReportPages.Count; i++)
             {
@@ -343,7 +352,14 @@ namespace Imaging.Reports
 
             // Copying the DEVMODE carries the driver settings from the dialog, including the
             // Copies value of 1 set above, into the document's printer settings.
-            pd.PrinterSettings.SetHdevmode(printerSettings.GetHdevmode());
+            try
+            {
+                pd.PrinterSettings.SetHdevmode(printerSettings.GetHdevmode());
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's System.Drawing has no DEVMODE; the document's own settings print one copy.
+            }
 
             // Orientation for the whole job comes from the first report page, even when that page
             // is excluded from the printout.

@@ -365,6 +365,10 @@ namespace Imaging.Reports.PrintDialog
                     _PrintDlgStruct.hDevNames = _PrinterSettings.GetHdevnames();
                 }
             }
+            catch (NotImplementedException)
+            {
+                // Mono's System.Drawing has no DEVMODE: the dialog opens with its default printer.
+            }
             catch (Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show("Error : " + ex.Message);
@@ -379,8 +383,12 @@ namespace Imaging.Reports.PrintDialog
             bool retVal = Win32.PrintDlg(_PrintDlgStruct);
             if (retVal)
             {
-                _PrinterSettings.SetHdevnames(_PrintDlgStruct.hDevNames);
-                _PrinterSettings.SetHdevmode(_PrintDlgStruct.hDevMode);
+                // Without handles given (Mono, above) none come back and the settings stay as set.
+                if (_PrintDlgStruct.hDevNames != IntPtr.Zero)
+                {
+                    _PrinterSettings.SetHdevnames(_PrintDlgStruct.hDevNames);
+                    _PrinterSettings.SetHdevmode(_PrintDlgStruct.hDevMode);
+                }
 
                 //if OS is Vista and above, use the collate and copies flag set in PRINTDLG
                 //otherwise, use the values retrieved from custom controller
@@ -411,6 +419,9 @@ namespace Imaging.Reports.PrintDialog
 
 
 
+                // Mono leaves Duplex at 0, which is no Duplex value and cannot be serialized.
+                if (!Enum.IsDefined(typeof(Duplex), _PrinterSettings.Duplex))
+                    _PrinterSettings.Duplex = Duplex.Default;
                 using (StringWriter sw = new StringWriter())
                 {
                     XmlSerializer ser = new XmlSerializer(typeof(PrinterSettings));

@@ -728,6 +728,12 @@ namespace Imaging.Reports.ReportObjects
         public void DrawToPrinter(Graphics g, PrintPageEventArgs e, bool scalePage)
         {
             float scalePageTransform = 1;
+            // Mono's printer Graphics (libgdiplus) never gets its bounds set, so an empty visible
+            // clip marks the Mono branches below. Mono's page bounds also stay portrait on
+            // landscape paper, so they are turned here.
+            bool monoPrinter = g.VisibleClipBounds.IsEmpty;
+            if (monoPrinter && e.PageSettings.Landscape)
+                e = new PrintPageEventArgs(g, e.MarginBounds, new Rectangle(0, 0, e.PageBounds.Height, e.PageBounds.Width), e.PageSettings);
             if (scalePage)
             {
                 //render with margins. scale to printer dpi                
@@ -769,19 +775,21 @@ namespace Imaging.Reports.ReportObjects
                 float inchScale = width / (g.DpiX * _PageWidth);
                 //get the lesser value considering page orientation
 
+                // Mono's pages print to the edge, so the page bounds stand in for its printable area.
+                RectangleF visibleClip = monoPrinter ? e.PageBounds : g.VisibleClipBounds;
                 float drawWidth;
                 float drawHeight;
                 // The visible clip is swapped into landscape or portrait order to match the page,
                 // so the difference from the page size below is taken along the same axes.
                 if (_PageWidth > _PageHeight)
                 {
-                    drawWidth = Math.Max(g.VisibleClipBounds.Width, g.VisibleClipBounds.Height);
-                    drawHeight = Math.Min(g.VisibleClipBounds.Width, g.VisibleClipBounds.Height);
+                    drawWidth = Math.Max(visibleClip.Width, visibleClip.Height);
+                    drawHeight = Math.Min(visibleClip.Width, visibleClip.Height);
                 }
                 else
                 {
-                    drawWidth = Math.Min(g.VisibleClipBounds.Width, g.VisibleClipBounds.Height);
-                    drawHeight = Math.Max(g.VisibleClipBounds.Width, g.VisibleClipBounds.Height);
+                    drawWidth = Math.Min(visibleClip.Width, visibleClip.Height);
+                    drawHeight = Math.Max(visibleClip.Width, visibleClip.Height);
                 }
 
 
@@ -797,6 +805,15 @@ namespace Imaging.Reports.ReportObjects
                 m.Translate(xOffset, yOffset);
                 g.Transform = m;
 
+            }
+
+            // libgdiplus converts shapes from hundredths of an inch to points but places text
+            // unconverted, so text falls outside its boxes; in points both agree, though text
+            // then prints at about 3/4 of its Windows size.
+            if (monoPrinter)
+            {
+                g.PageUnit = GraphicsUnit.Point;
+                g.MultiplyTransform(new Matrix(.72f, 0, 0, .72f, 0, 0), MatrixOrder.Append);
             }
 
             //draw the background if necessary

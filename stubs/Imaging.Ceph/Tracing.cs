@@ -106,7 +106,8 @@ namespace Imaging.Ceph
 
     public class CEPH_LANDMARK
     {
-        internal string Name;
+        /// <summary>The landmark's name in the digitization file, e.g. U1 for the upper incisor tip.</summary>
+        public string Name { get; set; }
 
         public CephLocation Loc { get; set; }
     }
