@@ -3,7 +3,9 @@ namespace Imaging.Reports
     /// <summary>
     /// The mode a ReportControl works in (set by ReportControl.SetLayoutMode, read through
     /// LayoutMode.Mode): 1D templates and layouts, the 2D page layout editor and its print preview,
-    /// 2D reports, and the 3D reporting window that ReportDialog opens with.
+    /// and the reporting window that ReportDialog opens with. That last mode has two names:
+    /// ReportDialog sets Reporting_3D, and ReportControl shows the image gallery and the report
+    /// title when the mode is Reports.
     /// </summary>
     public enum EditingMode
     {
@@ -12,6 +14,6 @@ namespace Imaging.Reports
         Layouts_2D,
         Layouts_2D_Preview,
         Reports,
-        Reporting_3D
+        Reporting_3D = Reports
     }
 }

@@ -607,9 +607,11 @@ namespace Imaging.Reports.ImageUtil.Magnify
 
         private void QuickZoomForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // Images are kept while a suspended lens is being reshown. The statics are cleared
-            // too, so the next launch does not reuse a disposed bitmap.
-            if (!IsMagnifyRunning)
+            // Images are kept while a suspended lens is being reshown, and while a rebuild (which
+            // clears IsRefreshScreenCapture) closes the old lens for a new one that reuses the
+            // capture. The statics are cleared too, so the next launch does not reuse a disposed
+            // bitmap.
+            if (!IsMagnifyRunning && IsRefreshScreenCapture)
             {
                 if (mImageMagnifier != null)
                 {

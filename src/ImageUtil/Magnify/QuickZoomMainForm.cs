@@ -71,17 +71,14 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 _Singleton.Focus();
 
                 bool bIsSuspended = _Singleton.globalZoom.IsSuspended;
-                // Built before the old lens is disposed: under Mono a new ContextMenuStrip takes the
-                // handle of the running modal form, which is still the old lens.
-                QuickZoomForm newZoom = new QuickZoomForm(_Singleton.mConfiguration);
-                // empty the zoom box to free the resources
+                // Close the old lens. It is not disposed: its modal loop is still running below
+                // this call, and under Mono that loop never ends once its window is destroyed.
                 if (_Singleton.globalZoom != null)
                 {
                     _Singleton.globalZoom.Close();
-                    _Singleton.globalZoom.Dispose();
                 }
 
-                _Singleton.globalZoom = newZoom;
+                _Singleton.globalZoom = new QuickZoomForm(_Singleton.mConfiguration);
                 _Singleton.globalZoom.ShowDialog(new WindowWrapper(QuickZoomForm.mainHandle));
                 // After a suspend ends the modal loop, the same form is shown again at its place,
                 // without blocking.

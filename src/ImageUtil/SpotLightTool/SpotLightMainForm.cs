@@ -41,10 +41,11 @@ namespace Imaging.Reports.ImageUtil.SpotLightTool
             if (_Singleton != null)
             {
                 _Singleton.Focus();
+                // The old window is closed, not disposed: its modal loop is still running below this
+                // call, and under Mono that loop never ends once its window is destroyed.
                 if (_Singleton.globalSpotLight != null)
                 {
                     _Singleton.globalSpotLight.Close();
-                    _Singleton.globalSpotLight.Dispose();
                 }
                 _Singleton.globalSpotLight = new SpotLight(_Singleton.mConfiguration);                
                 _Singleton.globalSpotLight.ShowDialog(new WindowWrapper(SpotLight.mainHandle));
