@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -21,29 +20,10 @@ namespace Imaging.Reports
         {
             InitializeComponent();
 
-            string path = SaveTemplateDialog.GetTemplatesFilePath();
-            if (File.Exists(path))
+            foreach (XmlElement template in SaveTemplateDialog.ReadTemplates().Values)
             {
-                XmlDocument doc = new XmlDocument();
-                // Read through a stream: a path string given to XmlDocument.Load is taken as a
-                // URI, which would not name the same file as File.Exists where the separator differs.
-                using (FileStream stream = File.OpenRead(path))
-                    doc.Load(stream);
-                // A name stored twice (the INI import appends instead of replacing) is listed once,
-                // with the element stored last. Names are compared case-insensitively, as the
-                // import does.
-                SortedDictionary<string, XmlElement> byName = new SortedDictionary<string, XmlElement>(StringComparer.OrdinalIgnoreCase);
-                foreach (XmlNode node in doc.DocumentElement.SelectNodes("Template"))
-                {
-                    XmlAttribute nameAttrib = node.Attributes["Name"];
-                    if (nameAttrib != null)
-                        byName[nameAttrib.Value] = (XmlElement)node;
-                }
-                foreach (XmlElement template in byName.Values)
-                {
-                    _Templates.Add(template);
-                    lstTemplates.Items.Add(template.Attributes["Name"].Value);
-                }
+                _Templates.Add(template);
+                lstTemplates.Items.Add(template.Attributes["Name"].Value);
             }
             btnOpen.Enabled = false;
         }

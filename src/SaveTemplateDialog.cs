@@ -19,25 +19,8 @@ namespace Imaging.Reports
             InitializeComponent();
 
             // The names already stored are listed so that one can be picked to overwrite it.
-            string path = GetTemplatesFilePath();
-            if (File.Exists(path))
-            {
-                XmlDocument doc = new XmlDocument();
-                // Read through a stream: a path string given to XmlDocument.Load is taken as a
-                // URI, which would not name the same file as File.Exists where the separator differs.
-                using (FileStream stream = File.OpenRead(path))
-                    doc.Load(stream);
-                List<string> names = new List<string>();
-                foreach (XmlNode node in doc.DocumentElement.SelectNodes("Template"))
-                {
-                    XmlAttribute nameAttrib = node.Attributes["Name"];
-                    if (nameAttrib != null && !names.Contains(nameAttrib.Value))
-                        names.Add(nameAttrib.Value);
-                }
-                names.Sort();
-                foreach (string name in names)
-                    lstTemplates.Items.Add(name);
-            }
+            foreach (XmlElement template in ReadTemplates().Values)
+                lstTemplates.Items.Add(template.Attributes["Name"].Value);
         }
 
         /// <summary>
@@ -48,6 +31,43 @@ namespace Imaging.Reports
         {
             string arch = ZalneDor.GetIniString("Environment", "archive");
             return arch + "\\VeltalorReportTemplates.xml";
+        }
+
+        /// <summary>
+        /// The templates file, or null when there is none.
+        /// </summary>
+        private static XmlDocument LoadTemplatesFile()
+        {
+            string path = GetTemplatesFilePath();
+            if (!File.Exists(path))
+                return null;
+            XmlDocument doc = new XmlDocument();
+            // Read through a stream: a path string given to XmlDocument.Load is taken as a
+            // URI, which would not name the same file as File.Exists where the separator differs.
+            using (FileStream stream = File.OpenRead(path))
+                doc.Load(stream);
+            return doc;
+        }
+
+        /// <summary>
+        /// The stored "Template" elements by name, sorted. A name stored twice (the INI import
+        /// appends instead of replacing) is given once, with the element stored last. Names are
+        /// compared case-insensitively, as the import and SaveTemplate do.
+        /// </summary>
+        internal static SortedDictionary<string, XmlElement> ReadTemplates()
+        {
+            SortedDictionary<string, XmlElement> byName = new SortedDictionary<string, XmlElement>(StringComparer.OrdinalIgnoreCase);
+            XmlDocument doc = LoadTemplatesFile();
+            if (doc != null)
+            {
+                foreach (XmlNode node in doc.DocumentElement.SelectNodes("Template"))
+                {
+                    XmlAttribute nameAttrib = node.Attributes["Name"];
+                    if (nameAttrib != null)
+                        byName[nameAttrib.Value] = (XmlElement)node;
+                }
+            }
+            return byName;
         }
 
         /// <summary>
@@ -85,16 +105,15 @@ namespace Imaging.Reports
             string path = GetTemplatesFilePath();
             try
             {
-                XmlDocument doc = new XmlDocument();
+                XmlDocument doc = LoadTemplatesFile();
                 XmlElement root;
-                if (File.Exists(path))
+                if (doc != null)
                 {
-                    using (FileStream stream = File.OpenRead(path))
-                        doc.Load(stream);
                     root = doc.DocumentElement;
                 }
                 else
                 {
+                    doc = new XmlDocument();
                     root = doc.CreateElement("Templates");
                     doc.AppendChild(root);
                 }

@@ -8,6 +8,7 @@ using System.Drawing.Printing;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
+using WinConstants = Imaging.Reports.PrintDialog.WndMsg;
 
 
 namespace Imaging.Reports.PrintDialog

@@ -26,20 +26,7 @@ namespace Imaging.Reports.ReportObjects
             InitializeComponent();
 
             _Unit = unit;
-            // Millimetres are shown to a tenth, inches to a hundredth.
-            if (_Unit == PageUnit.Millimeter)
-            {
-                grpPosition.Text += " (mm)";
-                foreach (NumericUpDown num in new NumericUpDown[] { numX, numY, numW, numH })
-                {
-                    num.DecimalPlaces = 1;
-                    num.Increment = 1;
-                }
-            }
-            else
-            {
-                grpPosition.Text += " (in)";
-            }
+            PropDialogHelper.ShowUnit(_Unit, grpPosition, numX, numY, numW, numH);
         }
 
         public void SetTarget(ReportObjectBase obj)
@@ -57,15 +44,15 @@ namespace Imaging.Reports.ReportObjects
             {
                 _Loading = true;
 
-                numX.Value = ToDisplay(numX, _Cluster.X);
-                numY.Value = ToDisplay(numY, _Cluster.Y);
-                numW.Value = ToDisplay(numW, _Cluster.Width);
-                numH.Value = ToDisplay(numH, _Cluster.Height);
+                numX.Value = PropDialogHelper.ToDisplay(_Unit, numX, _Cluster.X);
+                numY.Value = PropDialogHelper.ToDisplay(_Unit, numY, _Cluster.Y);
+                numW.Value = PropDialogHelper.ToDisplay(_Unit, numW, _Cluster.Width);
+                numH.Value = PropDialogHelper.ToDisplay(_Unit, numH, _Cluster.Height);
 
                 rbFullSize.Checked = _Cluster.LayoutStyle == ImageClusterLayoutStyle.FullSize;
                 rbRowCol.Checked = _Cluster.LayoutStyle == ImageClusterLayoutStyle.RowCol;
-                numRows.Value = Math.Max(numRows.Minimum, Math.Min(numRows.Maximum, _Cluster.GetRows()));
-                numCols.Value = Math.Max(numCols.Minimum, Math.Min(numCols.Maximum, _Cluster.GetColumns()));
+                numRows.Value = PropDialogHelper.Clamp(numRows, _Cluster.GetRows());
+                numCols.Value = PropDialogHelper.Clamp(numCols, _Cluster.GetColumns());
                 cbAutoAdjust.Checked = _Cluster.AutoAdjustRowsCols;
                 EnableRowCol();
 
@@ -119,23 +106,6 @@ namespace Imaging.Reports.ReportObjects
                 this.OnPropDialogClosing(this);
         }
 
-        /// <summary>
-        /// Inches to the shown unit, kept inside the control's range.
-        /// </summary>
-        private decimal ToDisplay(NumericUpDown num, float inches)
-        {
-            decimal value = (decimal)(_Unit == PageUnit.Millimeter ? inches * 25.4f : inches);
-            value = Math.Round(value, num.DecimalPlaces);
-            return Math.Max(num.Minimum, Math.Min(num.Maximum, value));
-        }
-
-        private float FromDisplay(decimal value)
-        {
-            if (_Unit == PageUnit.Millimeter)
-                return (float)value / 25.4f;
-            return (float)value;
-        }
-
         private void EnableRowCol()
         {
             numRows.Enabled = rbRowCol.Checked;
@@ -152,39 +122,13 @@ namespace Imaging.Reports.ReportObjects
             _Cluster.Parent.IsDirty = true;
         }
 
-        private bool PickColor(Button btn)
-        {
-            ColorDialog colorDlg = new ColorDialog();
-            colorDlg.Color = btn.BackColor;
-            if (colorDlg.ShowDialog(this) == DialogResult.OK)
-            {
-                btn.BackColor = colorDlg.Color;
-                return true;
-            }
-            return false;
-        }
-
         /// <summary>
         /// Returns false when the user cancels or picks a font that cannot be drawn.
         /// </summary>
         private bool PickFont(string fontName, float fontSize, out Font font)
         {
-            font = null;
-            FontDialog fontDlg = new FontDialog();
-            fontDlg.Font = FontFactory.CreateFont(fontName, fontSize);
-            try
-            {
-                if (fontDlg.ShowDialog(this) == DialogResult.OK)
-                {
-                    font = fontDlg.Font;
-                    return true;
-                }
-            }
-            catch (ArgumentException)
-            {
-                MessageBox.Show(this, "The selected font is not supported by the rendering system. Please select a different font.", "Font not supported", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            }
-            return false;
+            font = PropDialogHelper.PickFont(this, FontFactory.CreateFont(fontName, fontSize));
+            return font != null;
         }
 
         /// <summary>
@@ -200,7 +144,7 @@ namespace Imaging.Reports.ReportObjects
                     UpdateProps();
                     return;
                 }
-                float value = FromDisplay(((NumericUpDown)sender).Value);
+                float value = PropDialogHelper.FromDisplay(_Unit, ((NumericUpDown)sender).Value);
                 if (sender == numX)
                     _Cluster.X = value;
                 else if (sender == numY)
@@ -275,7 +219,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnNumberColor_Click(object sender, EventArgs e)
         {
-            if (_Cluster != null && PickColor(btnNumberColor))
+            if (_Cluster != null && PropDialogHelper.PickColor(this, btnNumberColor))
             {
                 _Cluster.ImageNumberColor = btnNumberColor.BackColor;
                 SettingsChanged();
@@ -293,7 +237,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnNumberBackColor_Click(object sender, EventArgs e)
         {
-            if (_Cluster != null && PickColor(btnNumberBackColor))
+            if (_Cluster != null && PropDialogHelper.PickColor(this, btnNumberBackColor))
             {
                 _Cluster.ImageNumberBackgroundColor = btnNumberBackColor.BackColor;
                 SettingsChanged();
@@ -332,7 +276,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnAnnotationColor_Click(object sender, EventArgs e)
         {
-            if (_Cluster != null && PickColor(btnAnnotationColor))
+            if (_Cluster != null && PropDialogHelper.PickColor(this, btnAnnotationColor))
             {
                 _Cluster.AnnotationColor = btnAnnotationColor.BackColor;
                 SettingsChanged();
@@ -350,7 +294,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnAnnotationBackColor_Click(object sender, EventArgs e)
         {
-            if (_Cluster != null && PickColor(btnAnnotationBackColor))
+            if (_Cluster != null && PropDialogHelper.PickColor(this, btnAnnotationBackColor))
             {
                 _Cluster.AnnotationBackgroundColor = btnAnnotationBackColor.BackColor;
                 SettingsChanged();
@@ -384,7 +328,7 @@ namespace Imaging.Reports.ReportObjects
         /// </summary>
         private void btnBackgroundColor_Click(object sender, EventArgs e)
         {
-            if (_Cluster != null && PickColor(btnBackgroundColor))
+            if (_Cluster != null && PropDialogHelper.PickColor(this, btnBackgroundColor))
             {
                 _Cluster.BackgroundColor = btnBackgroundColor.BackColor;
                 _Cluster.Parent.IsDirty = true;

@@ -26,20 +26,7 @@ namespace Imaging.Reports.ReportObjects
             InitializeComponent();
 
             _Unit = unit;
-            // Millimetres are shown to a tenth, inches to a hundredth.
-            if (_Unit == PageUnit.Millimeter)
-            {
-                grpPosition.Text += " (mm)";
-                foreach (NumericUpDown num in new NumericUpDown[] { numX, numY, numW, numH })
-                {
-                    num.DecimalPlaces = 1;
-                    num.Increment = 1;
-                }
-            }
-            else
-            {
-                grpPosition.Text += " (in)";
-            }
+            PropDialogHelper.ShowUnit(_Unit, grpPosition, numX, numY, numW, numH);
         }
 
         public void SetTarget(ReportObjectBase obj)
@@ -58,10 +45,10 @@ namespace Imaging.Reports.ReportObjects
                 _Loading = true;
 
                 txtText.Text = _Label.Text;
-                numX.Value = ToDisplay(numX, _Label.X);
-                numY.Value = ToDisplay(numY, _Label.Y);
-                numW.Value = ToDisplay(numW, _Label.Width);
-                numH.Value = ToDisplay(numH, _Label.Height);
+                numX.Value = PropDialogHelper.ToDisplay(_Unit, numX, _Label.X);
+                numY.Value = PropDialogHelper.ToDisplay(_Unit, numY, _Label.Y);
+                numW.Value = PropDialogHelper.ToDisplay(_Unit, numW, _Label.Width);
+                numH.Value = PropDialogHelper.ToDisplay(_Unit, numH, _Label.Height);
 
                 lblFont.Text = _Label.Font.Name + ", " + _Label.Font.Size.ToString("0.#");
                 btnTextColor.BackColor = _Label.TextColor;
@@ -71,7 +58,7 @@ namespace Imaging.Reports.ReportObjects
 
                 cbShowBorder.Checked = _Label.ShowBorder;
                 btnBorderColor.BackColor = _Label.BorderColor;
-                numBorderThickness.Value = Math.Max(numBorderThickness.Minimum, Math.Min(numBorderThickness.Maximum, (decimal)_Label.BorderThickness));
+                numBorderThickness.Value = PropDialogHelper.Clamp(numBorderThickness, (decimal)_Label.BorderThickness);
                 cbShowBackground.Checked = _Label.ShowBackground;
                 btnBackgroundColor.BackColor = _Label.BackgroundColor;
 
@@ -103,35 +90,6 @@ namespace Imaging.Reports.ReportObjects
                 this.OnPropDialogClosing(this);
         }
 
-        /// <summary>
-        /// Inches to the shown unit, kept inside the control's range.
-        /// </summary>
-        private decimal ToDisplay(NumericUpDown num, float inches)
-        {
-            decimal value = (decimal)(_Unit == PageUnit.Millimeter ? inches * 25.4f : inches);
-            value = Math.Round(value, num.DecimalPlaces);
-            return Math.Max(num.Minimum, Math.Min(num.Maximum, value));
-        }
-
-        private float FromDisplay(decimal value)
-        {
-            if (_Unit == PageUnit.Millimeter)
-                return (float)value / 25.4f;
-            return (float)value;
-        }
-
-        private bool PickColor(Button btn)
-        {
-            ColorDialog colorDlg = new ColorDialog();
-            colorDlg.Color = btn.BackColor;
-            if (colorDlg.ShowDialog(this) == DialogResult.OK)
-            {
-                btn.BackColor = colorDlg.Color;
-                return true;
-            }
-            return false;
-        }
-
         private void txtText_TextChanged(object sender, EventArgs e)
         {
             if (!_Loading && _Label != null)
@@ -154,7 +112,7 @@ namespace Imaging.Reports.ReportObjects
                     UpdateProps();
                     return;
                 }
-                float value = FromDisplay(((NumericUpDown)sender).Value);
+                float value = PropDialogHelper.FromDisplay(_Unit, ((NumericUpDown)sender).Value);
                 if (sender == numX)
                     _Label.X = value;
                 else if (sender == numY)
@@ -171,27 +129,19 @@ namespace Imaging.Reports.ReportObjects
         {
             if (_Label != null)
             {
-                FontDialog fontDlg = new FontDialog();
-                fontDlg.Font = _Label.Font;
-                try
+                Font font = PropDialogHelper.PickFont(this, _Label.Font);
+                if (font != null)
                 {
-                    if (fontDlg.ShowDialog(this) == DialogResult.OK)
-                    {
-                        _Label.Font = fontDlg.Font;
-                        lblFont.Text = fontDlg.Font.Name + ", " + fontDlg.Font.Size.ToString("0.#");
-                        _Label.Parent.IsDirty = true;
-                    }
-                }
-                catch (ArgumentException)
-                {
-                    MessageBox.Show(this, "The selected font is not supported by the rendering system. Please select a different font.", "Font not supported", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    _Label.Font = font;
+                    lblFont.Text = font.Name + ", " + font.Size.ToString("0.#");
+                    _Label.Parent.IsDirty = true;
                 }
             }
         }
 
         private void btnTextColor_Click(object sender, EventArgs e)
         {
-            if (_Label != null && PickColor(btnTextColor))
+            if (_Label != null && PropDialogHelper.PickColor(this, btnTextColor))
             {
                 _Label.TextColor = btnTextColor.BackColor;
                 _Label.Parent.IsDirty = true;
@@ -227,7 +177,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnBorderColor_Click(object sender, EventArgs e)
         {
-            if (_Label != null && PickColor(btnBorderColor))
+            if (_Label != null && PropDialogHelper.PickColor(this, btnBorderColor))
             {
                 _Label.BorderColor = btnBorderColor.BackColor;
                 _Label.Parent.IsDirty = true;
@@ -254,7 +204,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnBackgroundColor_Click(object sender, EventArgs e)
         {
-            if (_Label != null && PickColor(btnBackgroundColor))
+            if (_Label != null && PropDialogHelper.PickColor(this, btnBackgroundColor))
             {
                 _Label.BackgroundColor = btnBackgroundColor.BackColor;
                 _Label.Parent.IsDirty = true;

@@ -40,11 +40,11 @@ namespace Imaging.Reports.ReportObjects
 
                 // The combo items are listed in the order of the enum values.
                 comboShapeType.SelectedIndex = (int)_Shape.ShapeType;
-                numLineWidth.Value = Clamp(numLineWidth, _Shape.LineWidth);
+                numLineWidth.Value = PropDialogHelper.Clamp(numLineWidth, (decimal)_Shape.LineWidth);
                 btnLineColor.BackColor = _Shape.LineColor;
                 comboLineStyle.SelectedIndex = (int)_Shape.LineStyle;
-                numHeadWidth.Value = Clamp(numHeadWidth, _Shape.ArrowWidth);
-                numHeadLength.Value = Clamp(numHeadLength, _Shape.ArrowHeight);
+                numHeadWidth.Value = PropDialogHelper.Clamp(numHeadWidth, (decimal)_Shape.ArrowWidth);
+                numHeadLength.Value = PropDialogHelper.Clamp(numHeadLength, (decimal)_Shape.ArrowHeight);
                 cbFilledHead.Checked = _Shape.ArrowIsFilled;
                 grpArrow.Enabled = _Shape.ShapeType == ReportShapeType.Arrow;
 
@@ -76,11 +76,6 @@ namespace Imaging.Reports.ReportObjects
                 this.OnPropDialogClosing(this);
         }
 
-        private static decimal Clamp(NumericUpDown num, float value)
-        {
-            return Math.Max(num.Minimum, Math.Min(num.Maximum, (decimal)value));
-        }
-
         private void comboShapeType_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (!_Loading && _Shape != null)
@@ -102,16 +97,10 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnLineColor_Click(object sender, EventArgs e)
         {
-            if (_Shape != null)
+            if (_Shape != null && PropDialogHelper.PickColor(this, btnLineColor))
             {
-                ColorDialog colorDlg = new ColorDialog();
-                colorDlg.Color = btnLineColor.BackColor;
-                if (colorDlg.ShowDialog(this) == DialogResult.OK)
-                {
-                    btnLineColor.BackColor = colorDlg.Color;
-                    _Shape.LineColor = colorDlg.Color;
-                    _Shape.Parent.IsDirty = true;
-                }
+                _Shape.LineColor = btnLineColor.BackColor;
+                _Shape.Parent.IsDirty = true;
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Imaging.Reports.ReportObjects
@@ -40,7 +41,7 @@ namespace Imaging.Reports.ReportObjects
 
                 cbFillBackground.Checked = _Ledger.FillBackground;
                 btnBackgroundColor.BackColor = _Ledger.BackgroundColor;
-                numLineWidth.Value = Math.Max(numLineWidth.Minimum, Math.Min(numLineWidth.Maximum, (decimal)_Ledger.LedgerLineWidth));
+                numLineWidth.Value = PropDialogHelper.Clamp(numLineWidth, (decimal)_Ledger.LedgerLineWidth);
                 btnLineColor.BackColor = _Ledger.LedgerLineColor;
                 lblFont.Text = _Ledger.Font.Name + ", " + _Ledger.Font.Size.ToString("0.#");
                 btnFontColor.BackColor = _Ledger.FontColor;
@@ -73,18 +74,6 @@ namespace Imaging.Reports.ReportObjects
                 this.OnPropDialogClosing(this);
         }
 
-        private bool PickColor(Button btn)
-        {
-            ColorDialog colorDlg = new ColorDialog();
-            colorDlg.Color = btn.BackColor;
-            if (colorDlg.ShowDialog(this) == DialogResult.OK)
-            {
-                btn.BackColor = colorDlg.Color;
-                return true;
-            }
-            return false;
-        }
-
         private void cbFillBackground_CheckedChanged(object sender, EventArgs e)
         {
             if (!_Loading && _Ledger != null)
@@ -96,7 +85,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnBackgroundColor_Click(object sender, EventArgs e)
         {
-            if (_Ledger != null && PickColor(btnBackgroundColor))
+            if (_Ledger != null && PropDialogHelper.PickColor(this, btnBackgroundColor))
             {
                 _Ledger.BackgroundColor = btnBackgroundColor.BackColor;
                 _Ledger.Parent.IsDirty = true;
@@ -114,7 +103,7 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnLineColor_Click(object sender, EventArgs e)
         {
-            if (_Ledger != null && PickColor(btnLineColor))
+            if (_Ledger != null && PropDialogHelper.PickColor(this, btnLineColor))
             {
                 _Ledger.LedgerLineColor = btnLineColor.BackColor;
                 _Ledger.Parent.IsDirty = true;
@@ -125,27 +114,19 @@ namespace Imaging.Reports.ReportObjects
         {
             if (_Ledger != null)
             {
-                FontDialog fontDlg = new FontDialog();
-                fontDlg.Font = _Ledger.Font;
-                try
+                Font font = PropDialogHelper.PickFont(this, _Ledger.Font);
+                if (font != null)
                 {
-                    if (fontDlg.ShowDialog(this) == DialogResult.OK)
-                    {
-                        _Ledger.Font = fontDlg.Font;
-                        lblFont.Text = fontDlg.Font.Name + ", " + fontDlg.Font.Size.ToString("0.#");
-                        _Ledger.Parent.IsDirty = true;
-                    }
-                }
-                catch (ArgumentException)
-                {
-                    MessageBox.Show(this, "The selected font is not supported by the rendering system. Please select a different font.", "Font not supported", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    _Ledger.Font = font;
+                    lblFont.Text = font.Name + ", " + font.Size.ToString("0.#");
+                    _Ledger.Parent.IsDirty = true;
                 }
             }
         }
 
         private void btnFontColor_Click(object sender, EventArgs e)
         {
-            if (_Ledger != null && PickColor(btnFontColor))
+            if (_Ledger != null && PropDialogHelper.PickColor(this, btnFontColor))
             {
                 _Ledger.FontColor = btnFontColor.BackColor;
                 _Ledger.Parent.IsDirty = true;

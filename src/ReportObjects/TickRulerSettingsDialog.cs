@@ -25,21 +25,16 @@ namespace Imaging.Reports.ReportObjects
 
             cbDrawOutside.Checked = settings.DrawOutside;
             // The spin boxes are clamped so that a stored value outside their range cannot throw.
-            numStart.Value = Clamp(numStart, settings.Start);
-            numSmallTick.Value = Clamp(numSmallTick, settings.SmallTick);
-            numLargeTick.Value = Clamp(numLargeTick, settings.LargeTick);
-            numSmallTickSize.Value = Clamp(numSmallTickSize, settings.SmallTickSize);
-            numLargeTickSize.Value = Clamp(numLargeTickSize, settings.LargeTickSize);
-            numNumberingInterval.Value = Clamp(numNumberingInterval, settings.NumberingInterval);
-            numLineWidth.Value = Clamp(numLineWidth, (decimal)settings.LineWidth);
+            numStart.Value = PropDialogHelper.Clamp(numStart, settings.Start);
+            numSmallTick.Value = PropDialogHelper.Clamp(numSmallTick, settings.SmallTick);
+            numLargeTick.Value = PropDialogHelper.Clamp(numLargeTick, settings.LargeTick);
+            numSmallTickSize.Value = PropDialogHelper.Clamp(numSmallTickSize, settings.SmallTickSize);
+            numLargeTickSize.Value = PropDialogHelper.Clamp(numLargeTickSize, settings.LargeTickSize);
+            numNumberingInterval.Value = PropDialogHelper.Clamp(numNumberingInterval, settings.NumberingInterval);
+            numLineWidth.Value = PropDialogHelper.Clamp(numLineWidth, (decimal)settings.LineWidth);
             btnTickColor.BackColor = settings.TickColor;
             btnNumberColor.BackColor = settings.NumberColor;
             SetNumberFont(settings.NumberFont);
-        }
-
-        private static decimal Clamp(NumericUpDown num, decimal value)
-        {
-            return Math.Max(num.Minimum, Math.Min(num.Maximum, value));
         }
 
         private void SetNumberFont(Font font)
@@ -50,26 +45,14 @@ namespace Imaging.Reports.ReportObjects
 
         private void btnColor_Click(object sender, EventArgs e)
         {
-            Button btn = (Button)sender;
-            ColorDialog colorDlg = new ColorDialog();
-            colorDlg.Color = btn.BackColor;
-            if (colorDlg.ShowDialog(this) == DialogResult.OK)
-                btn.BackColor = colorDlg.Color;
+            PropDialogHelper.PickColor(this, (Button)sender);
         }
 
         private void btnFont_Click(object sender, EventArgs e)
         {
-            FontDialog fontDlg = new FontDialog();
-            fontDlg.Font = _NumberFont;
-            try
-            {
-                if (fontDlg.ShowDialog(this) == DialogResult.OK)
-                    SetNumberFont(fontDlg.Font);
-            }
-            catch (ArgumentException)
-            {
-                MessageBox.Show(this, "The selected font is not supported by the rendering system. Please select a different font.", "Font not supported", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-            }
+            Font font = PropDialogHelper.PickFont(this, _NumberFont);
+            if (font != null)
+                SetNumberFont(font);
         }
 
         private void btnOK_Click(object sender, EventArgs e)

@@ -9,20 +9,14 @@ using System.Drawing.Drawing2D;
 
 namespace Imaging.Ceph
 {
+    /// <summary>
+    /// The patient's age, sex and norm set, by which the engine picks its norms; this stand-in has
+    /// one norm set (analyses.txt) for every patient, so it keeps none of them.
+    /// </summary>
     public class CephPatientInfo
     {
-        private readonly DateTime _BirthDate;
-        private readonly DateTime _TimepointDate;
-        private readonly bool _Sex;
-        private readonly int _Norm;
-
-        /// <summary>sex is false for male, true otherwise; norm selects the patient's norm set.</summary>
         public CephPatientInfo(DateTime birthDate, DateTime timepointDate, bool sex, int norm)
         {
-            _BirthDate = birthDate;
-            _TimepointDate = timepointDate;
-            _Sex = sex;
-            _Norm = norm;
         }
     }
 
@@ -61,7 +55,6 @@ namespace Imaging.Ceph
     {
         private static bool _EnabledA = false;
 
-        private readonly CephPatientInfo _PatientInfo;
         private readonly string _DigitizingPath;
         private readonly CephPreferences _CephPreferences = new CephPreferences();
         private Digitization _Digitization;
@@ -75,7 +68,6 @@ namespace Imaging.Ceph
         /// <summary>Ceph data for the image named later through ImageFileName; digitizingPath is the DIGI folder.</summary>
         public CephWrap(CephPatientInfo patientInfo, string digitizingPath)
         {
-            _PatientInfo = patientInfo;
             _DigitizingPath = digitizingPath;
             AnalysisName = CephDefinitions.Analyses[0].Name;
             ShowImage = true;

@@ -103,7 +103,7 @@ namespace Imaging.Ceph
             {
                 if (dig == null || !dig.Landmarks.TryGetValue(def.Landmarks[i], out p[i]))
                 {
-                    m.MeasurementValue = m.IsSummaryMeasurement ? 0 : NoValue;
+                    m.MeasurementValue = NoValue;
                     return m;
                 }
             }

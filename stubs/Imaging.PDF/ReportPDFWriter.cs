@@ -31,19 +31,18 @@ namespace Imaging.PDF
                 {
                     float widthPt = pages[i].PageWidth * 72f;
                     float heightPt = pages[i].PageHeight * 72f;
-                    byte[] jpeg = RenderPage(pages[i]);
+                    int widthPx = (int)(PrintDpi * pages[i].PageWidth);
+                    int heightPx = (int)(PrintDpi * pages[i].PageHeight);
+                    byte[] jpeg = RenderPage(pages[i], widthPx, heightPx);
                     int first = 3 + 3 * i;
                     WriteObject(file, offsets, string.Format(CultureInfo.InvariantCulture,
                         "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {0:0.##} {1:0.##}] /Contents {2} 0 R /Resources << /XObject << /Im0 {3} 0 R >> >> >>",
                         widthPt, heightPt, first + 1, first + 2));
                     string content = string.Format(CultureInfo.InvariantCulture, "q {0:0.##} 0 0 {1:0.##} 0 0 cm /Im0 Do Q", widthPt, heightPt);
                     WriteObject(file, offsets, "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream");
-                    using (Image image = Image.FromStream(new MemoryStream(jpeg)))
-                    {
-                        offsets.Add(file.Position);
-                        Write(file, string.Format("{0} 0 obj\n<< /Type /XObject /Subtype /Image /Width {1} /Height {2} /ColorSpace /DeviceRGB /BitsPerComponent 8 /Filter /DCTDecode /Length {3} >>\nstream\n",
-                            offsets.Count, image.Width, image.Height, jpeg.Length));
-                    }
+                    offsets.Add(file.Position);
+                    Write(file, string.Format("{0} 0 obj\n<< /Type /XObject /Subtype /Image /Width {1} /Height {2} /ColorSpace /DeviceRGB /BitsPerComponent 8 /Filter /DCTDecode /Length {3} >>\nstream\n",
+                        offsets.Count, widthPx, heightPx, jpeg.Length));
                     file.Write(jpeg, 0, jpeg.Length);
                     Write(file, "\nendstream\nendobj\n");
                 }
@@ -58,10 +57,8 @@ namespace Imaging.PDF
             }
         }
 
-        private static byte[] RenderPage(ReportPage page)
+        private static byte[] RenderPage(ReportPage page, int width, int height)
         {
-            int width = (int)(PrintDpi * page.PageWidth);
-            int height = (int)(PrintDpi * page.PageHeight);
             using (Bitmap bitmap = new Bitmap(width, height, PixelFormat.Format24bppRgb))
             {
                 bitmap.SetResolution(PrintDpi, PrintDpi);

@@ -59,7 +59,8 @@ namespace Imaging.Reports.Tests
             return Enumerable.Range(0, height).FirstOrDefault(row => Enumerable.Range(0, width / 2).Any(col => pixels[row * width + col] < 200));
         }
 
-        private static string Run(string program, string arguments)
+        /// <summary>The output of a command-line tool, read as Latin-1 so binary output keeps its bytes.</summary>
+        internal static string Run(string program, string arguments)
         {
             ProcessStartInfo info = new ProcessStartInfo(program, arguments);
             info.UseShellExecute = false;

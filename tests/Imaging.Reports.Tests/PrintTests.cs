@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -19,19 +18,6 @@ namespace Imaging.Reports.Tests
     {
         private static readonly string _PdfFolder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
 
-        private static string Run(string program, string arguments)
-        {
-            ProcessStartInfo info = new ProcessStartInfo(program, arguments);
-            info.UseShellExecute = false;
-            info.RedirectStandardOutput = true;
-            using (Process process = Process.Start(info))
-            {
-                string output = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return output;
-            }
-        }
-
         /// <summary>
         /// The PDF the printer wrote after the given files were there, once no job is left queued.
         /// </summary>
@@ -43,7 +29,7 @@ namespace Imaging.Reports.Tests
                 string[] added = Directory.Exists(_PdfFolder)
                     ? Directory.GetFiles(_PdfFolder, "*.pdf").Except(before).ToArray()
                     : new string[0];
-                if (added.Length == 1 && Run("lpstat", "-o PDF").Trim() == "")
+                if (added.Length == 1 && PdfExportTests.Run("lpstat", "-o PDF").Trim() == "")
                 {
                     return added[0];
                 }
@@ -86,7 +72,7 @@ namespace Imaging.Reports.Tests
             try
             {
                 // pdftotext ends every page with a form feed.
-                string[] pages = Run("pdftotext", "\"" + pdf + "\" -").Split('\f');
+                string[] pages = PdfExportTests.Run("pdftotext", "\"" + pdf + "\" -").Split('\f');
                 Assert.Equal(3, pages.Length);
                 Assert.Contains("First page", pages[0]);
                 Assert.Contains("Second page", pages[1]);

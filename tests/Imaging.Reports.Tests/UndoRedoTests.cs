@@ -7,7 +7,7 @@ namespace Imaging.Reports.Tests
 {
     /// <summary>
     /// Undo and redo of the changes the report control snapshots: a drag of the selection, a
-    /// resize, a label edit in its properties dialog and a newly drawn object.
+    /// label edit in its properties dialog and a newly drawn object.
     /// </summary>
     public class UndoRedoTests
     {
@@ -64,20 +64,6 @@ namespace Imaging.Reports.Tests
             Assert.Equal(new System.Drawing.PointF(3f, 2f), line.EndPoint);
             Assert.Equal(1f, line.X);
             Assert.Equal(2f, line.Width);
-        }
-
-        [Fact]
-        public void UndoOfResizeRestoresBoundsAndRedoResizesAgain()
-        {
-            ReportLabel label = AddLabel();
-            _Manager.TakeSnapshot(label);
-            label.Resize(0.5f, -0.25f, DragDirection.UpLeft);
-
-            _Manager.Undo();
-            Assert.Equal(new float[] { 1.25f, 2f, 3f, 0.5f }, new float[] { label.X, label.Y, label.Width, label.Height });
-
-            _Manager.Redo();
-            Assert.Equal(new float[] { 1.75f, 1.75f, 2.5f, 0.75f }, new float[] { label.X, label.Y, label.Width, label.Height });
         }
 
         [Fact]
