@@ -289,13 +289,22 @@ namespace Imaging.Reports
 					// size. They follow the 2-byte count.
 					br.BaseStream.Seek(TGAFooter.DevDirOffset, SeekOrigin.Begin);
 					Int16 numEntries = br.ReadInt16();
-					if (numEntries > 0)
+					// Entries whose tag the directory lacks are appended after the file's own.
+					List<DevDataEntry> addedItems = new List<DevDataEntry>(devEntryItems);
+					for (int nItem = 0; nItem < numEntries; nItem++)
+					{
+						Int16 fileTag = br.ReadInt16();
+						br.ReadBytes(8);
+						addedItems.RemoveAll(entry => (Int16)entry.tag == fileTag);
+					}
+					br.BaseStream.Seek(TGAFooter.DevDirOffset + 2, SeekOrigin.Begin);
+					if (numEntries + addedItems.Count > 0)
 					{
 						// The directory follows the (possibly new) image bytes; blocks are packed
 						// back to back after the count and the entries, in entry order.
 						TGAFooter.DevDirOffset = (int)ms.Length;
-						ms_bw.Write(numEntries);
-						nFile = TGAFooter.DevDirOffset + numEntries * 10 + 2;
+						ms_bw.Write((Int16)(numEntries + addedItems.Count));
+						nFile = TGAFooter.DevDirOffset + (numEntries + addedItems.Count) * 10 + 2;
 						DevDirEntry[] devItems = new DevDirEntry[numEntries];
 						for (int nItem = 0; nItem < numEntries; nItem++)
 						{
@@ -332,6 +341,13 @@ namespace Imaging.Reports
 								nFile += devItems[nItem].size;
 							}
 						}
+						foreach (DevDataEntry entry in addedItems)
+						{
+							ms_bw.Write(BitConverter.GetBytes((Int16)entry.tag));
+							ms_bw.Write(BitConverter.GetBytes(nFile));
+							ms_bw.Write(BitConverter.GetBytes(entry.Data.Length));
+							nFile += entry.Data.Length;
+						}
 						for (int nItem = 0; nItem < numEntries; nItem++)
 						{
 							bool tagWritten = false;
@@ -355,6 +371,10 @@ namespace Imaging.Reports
 							{
 								br.ReadBytes(devItems[nItem].size);
 							}
+						}
+						foreach (DevDataEntry entry in addedItems)
+						{
+							ms_bw.Write(entry.Data);
 						}
 						// footer
 						ms_bw.Write(BitConverter.GetBytes(TGAFooter.DevDirOffset));
@@ -735,59 +755,12 @@ namespace Imaging.Reports
 				// does it have dev data in it?
 				if (Sig.StartsWith("TRUEVISION-XFILE") == true)
 				{
-					// if so, store all of the dev entries
-					MemoryStream ms = new MemoryStream();
-					BinaryWriter ms_bw = new BinaryWriter(ms);
-
-					if (!IsInsideStream(fs, TGAFooter.DevDirOffset, 2))
-					{
-						return false;
-					}
-					fs.Seek(0, SeekOrigin.Begin);
-					br = new BinaryReader(fs);
-					byte[] rawImageData = br.ReadBytes(TGAFooter.DevDirOffset);
-					ms_bw.Write(rawImageData);
-
-					br.BaseStream.Seek(TGAFooter.DevDirOffset, SeekOrigin.Begin);
-					Int16 numEntries = br.ReadInt16();
-					if (numEntries > 0)
-					{
-						DevDirEntry[] devItems = new DevDirEntry[numEntries];
-						for (int nItem = 0; nItem < numEntries; nItem++)
-						{
-							devItems[nItem] = new DevDirEntry();
-							// read the items into our list
-							devItems[nItem].tag = br.ReadInt16();
-							devItems[nItem].offset = br.ReadInt32();
-							devItems[nItem].size = br.ReadInt32();
-							if (!IsInsideStream(fs, devItems[nItem].offset, devItems[nItem].size))
-							{
-								return false;
-							}
-
-							ms_bw.Write(BitConverter.GetBytes(devItems[nItem].tag));
-							ms_bw.Write(BitConverter.GetBytes(devItems[nItem].offset));
-							ms_bw.Write(BitConverter.GetBytes(devItems[nItem].size));
-						}
-						// write out the rest of the existing data
-						for (int nItem = 0; nItem < numEntries; nItem++)
-						{
-							br.BaseStream.Seek(devItems[nItem].offset, SeekOrigin.Begin);
-							ms_bw.Write(br.ReadBytes(devItems[nItem].size));
-						}
-						// footer
-						ms_bw.Write(BitConverter.GetBytes(TGAFooter.DevDirOffset));
-						ms_bw.Write(BitConverter.GetBytes(TGAFooter.ExtAreaOffset));
-						ms_bw.Write(TGAFooter.Signature);
-						br.Close();
-
-						// write out
-						fs = new FileStream(_FileName, FileMode.Create, FileAccess.Write);
-						BinaryReader newbr = new BinaryReader(ms);
-						fs.Write(newbr.ReadBytes((int)ms.Length), 0, (int)ms.Length);
-						fs.Close();
-					}
-					return true;
+					// if so, keep all of the dev entries and replace or append this tag's block
+					br.Close();
+					DevDataEntry devEntry = new DevDataEntry();
+					devEntry.tag = tag;
+					devEntry.Data = devData;
+					return WriteFooterTags(new DevDataEntry[] { devEntry });
 				}
 				TGAFooter.DevDirOffset = 0;
 				TGAFooter.ExtAreaOffset = 0;

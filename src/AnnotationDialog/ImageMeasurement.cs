@@ -171,7 +171,12 @@ namespace Imaging.Reports.AnnotationDialog
         #region === Save and Load ===
         public override void LoadAnnotation(byte[] footerTagData)
         {
-            // nothing done here...
+            // Reads what CreateFooterTagData writes: the type code (the type itself comes from the
+            // constructor), then the 8 coordinates; every point of a stored measurement is placed.
+            BinaryReader Reader = new BinaryReader(new MemoryStream(footerTagData));
+            Reader.ReadSingle();
+            for (int Index = 0; Index < 8; Index++) { _MeasurementCoords[Index] = Reader.ReadSingle(); }
+            _DefinedPoints = 4;
         }
         /// <summary>
         /// Layout: one float type code (0 Distance, 1 Angle3, 2 Angle4), then all 8 coordinate

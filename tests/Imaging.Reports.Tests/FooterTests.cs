@@ -114,5 +114,25 @@ namespace Imaging.Reports.Tests
                 Assert.Equal(64, image.Width);
             }
         }
+
+        [Fact]
+        public void TagNewToTheDirectoryIsAppendedKeepingTheCephData()
+        {
+            MisarioImageFooterInfo footer = new MisarioImageFooterInfo(_ImagePath);
+            footer.AddFooterTagToCache(new DevDataEntry { tag = VeltalorFooterTag.NEW_LM_TAG, Data = new byte[] { 1, 2, 3, 4 } });
+            Assert.True(footer.WriteTagCache());
+
+            MisarioImageFooterInfo annotator = new MisarioImageFooterInfo(_ImagePath);
+            annotator.AddAnnotationTag(new byte[] { 0, 0 });
+            Assert.True(annotator.WriteTagCache());
+
+            MisarioImageFooterInfo reader = new MisarioImageFooterInfo(_ImagePath);
+            byte[] data;
+            Assert.True(reader.GetDevData(VeltalorFooterTag.ANNOTATION_TAG, out data));
+            Assert.Equal(new byte[] { 0, 0 }, data);
+            Assert.True(reader.GetDevData(VeltalorFooterTag.NEW_LM_TAG, out data));
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, data);
+            Assert.True(reader.ImageHasCephData());
+        }
     }
 }

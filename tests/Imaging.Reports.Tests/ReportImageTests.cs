@@ -68,11 +68,11 @@ namespace Imaging.Reports.Tests
             return (XmlElement)template["Page"];
         }
 
-        [Fact]
-        public void PageWithPickedImageDrawsTheSameAfterSaveAndLoad()
+        /// <summary>
+        /// The picked image in a 3 x 2 inch frame at (1, 1) inch, with a red border.
+        /// </summary>
+        private static ReportImage FramedImage(string path)
         {
-            string path = Path.Combine(_Dir, "logo.png");
-            SolidImage(80, 60, 96, Color.Blue).Save(path, ImageFormat.Png);
             ReportImage image = new ReportImage(Guid.Empty);
             image.X = 1;
             image.Y = 1;
@@ -81,6 +81,15 @@ namespace Imaging.Reports.Tests
             image.LoadImageFromFile(path);
             image.ShowBorder = true;
             image.BorderColor = Color.Red;
+            return image;
+        }
+
+        [Fact]
+        public void PageWithPickedImageDrawsTheSameAfterSaveAndLoad()
+        {
+            string path = Path.Combine(_Dir, "logo.png");
+            SolidImage(80, 60, 96, Color.Blue).Save(path, ImageFormat.Png);
+            ReportImage image = FramedImage(path);
             ReportPage page = new ReportPage(null);
             page.SetPageSettings(page.GetPageSettings(), false);
             page.AddReportObject(image);
@@ -167,6 +176,36 @@ namespace Imaging.Reports.Tests
             Assert.Equal(3, image.MisarioPatientTimepoint);
             Assert.Equal(Path.Combine(_Dir, "P103.I50"), image.LoadedImagePath);
             Assert.Equal(Color.Green.ToArgb(), ((Bitmap)image.LoadedImage).GetPixel(39, 29).ToArgb());
+        }
+
+        [Fact]
+        public void ImageWhoseFooterHoldsAnnotationsStillDrawsItsBorder()
+        {
+            string path = Path.Combine(_Dir, "annotated.png");
+            SolidImage(80, 60, 96, Color.Blue).Save(path, ImageFormat.Png);
+            // one red line annotation: type, length, then LineAnnotation's own data
+            BinaryWriter block = new BinaryWriter(new MemoryStream());
+            block.Write((short)1);
+            block.Write((byte)0);
+            block.Write(22);
+            block.Write(new byte[] { 1, 255, 0, 0 });
+            block.Write(2f);
+            block.Write((byte)1);
+            foreach (float f in new float[] { 0, 0, 80, 60 })
+                block.Write(f);
+            MisarioImageFooterInfo footer = new MisarioImageFooterInfo(path);
+            footer.AddAnnotationTag(((MemoryStream)block.BaseStream).ToArray());
+            Assert.True(footer.WriteTagCache());
+            ReportImage image = FramedImage(path);
+            ReportPage page = new ReportPage(null);
+            page.AddReportObject(image);
+
+            Bitmap bmp = Render(page);
+            using (Bitmap saved = new Bitmap(80, 60))
+            using (Graphics g = Graphics.FromImage(saved))
+                image.DrawToBitmap(g, new Rectangle(0, 0, 80, 60));
+
+            Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(96 + 150, 96).ToArgb());
         }
     }
 }

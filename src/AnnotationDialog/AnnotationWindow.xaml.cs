@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Input;
+
+namespace Imaging.Reports.AnnotationDialog
+{
+    /// <summary>
+    /// The annotation editor the host opens for one image file with ShowDialog: the image with the
+    /// annotations and measurements its footer holds, a button per drawing tool, and the property
+    /// panel of the tool chosen or the annotation selected. OK writes the annotations, the
+    /// measurements and a changed calibration into the file's footer; Cancel writes nothing.
+    /// </summary>
+    public partial class AnnotationWindow : Window
+    {
+        private readonly string _FileName;
+        private readonly ImageCanvas _Canvas = new ImageCanvas();
+        // One panel per kind of annotation; measurements have none.
+        private readonly Dictionary<AnnotationType, IPropertiesControl> _Panels = new Dictionary<AnnotationType, IPropertiesControl>
+        {
+            { AnnotationType.Line, new LineProperties() },
+            { AnnotationType.Arrow, new ArrowProperties() },
+            { AnnotationType.Ellipse, new EllipseProperties() },
+            { AnnotationType.Rectangle, new RectangleProperties() },
+            { AnnotationType.Label, new LabelProperties() }
+        };
+        private static readonly Dictionary<AnnotationTool, AnnotationType> _ToolTypes = new Dictionary<AnnotationTool, AnnotationType>
+        {
+            { AnnotationTool.AnnotationLine, AnnotationType.Line },
+            { AnnotationTool.AnnotationArrow, AnnotationType.Arrow },
+            { AnnotationTool.AnnotationEllipse, AnnotationType.Ellipse },
+            { AnnotationTool.AnnotationRectangle, AnnotationType.Rectangle },
+            { AnnotationTool.AnnotationLabel, AnnotationType.Label }
+        };
+
+        public AnnotationWindow(string imageFileName)
+        {
+            InitializeComponent();
+            _FileName = imageFileName;
+            CanvasHost.Child = _Canvas;
+            _Canvas.LoadImage(imageFileName);
+            MisarioImageFooterInfo footer = new MisarioImageFooterInfo(imageFileName);
+            byte[] data;
+            if (footer.GetDevData(VeltalorFooterTag.ANNOTATION_TAG, out data))
+                FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
+            if (footer.GetDevData(VeltalorFooterTag.IMAGE_MEASUREMENTS_TAG, out data))
+                FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
+
+            // A new annotation takes the values of the drawing tool's panel, shown while it draws.
+            _Canvas.PropertiesCallback = () => ((IPropertiesControl)PropertiesHost.Content).GetAnnotationProperties();
+            _Canvas.OnAnnotationSelected += ShowPanel;
+            foreach (IPropertiesControl panel in _Panels.Values)
+            {
+                panel.OnPropertiesChanged += () =>
+                {
+                    if (_Canvas.SelectedAnnotation != null)
+                    {
+                        _Canvas.SelectedAnnotation.ChangeProperties(panel);
+                        _Canvas.InvalidateVisual();
+                    }
+                };
+            }
+        }
+
+        /// <summary>
+        /// Shows the panel of the annotation selected, filled from it, else that of the drawing tool.
+        /// </summary>
+        private void ShowPanel(AnnotationBase selected)
+        {
+            IPropertiesControl panel = null;
+            AnnotationType type;
+            if (selected != null)
+                _Panels.TryGetValue(selected.AnnotationType, out panel);
+            else if (_ToolTypes.TryGetValue(_Canvas.DrawingTool, out type))
+                panel = _Panels[type];
+            if (selected != null && panel != null)
+                selected.FillPropertiesControl(panel);
+            PropertiesHost.Content = panel;
+        }
+
+        private void Tool_Click(object sender, RoutedEventArgs e)
+        {
+            _Canvas.DrawingTool = (AnnotationTool)((FrameworkElement)e.OriginalSource).Tag;
+            _Canvas.ClearSelection();
+            ShowPanel(null);
+        }
+
+        private void Delete_Click(object sender, RoutedEventArgs e)
+        {
+            _Canvas.DeleteSelectedAnnotation();
+        }
+
+        private void OK_Click(object sender, RoutedEventArgs e)
+        {
+            MisarioImageFooterInfo footer = new MisarioImageFooterInfo(_FileName);
+            footer.AddAnnotationTag(FooterAnnotations.Write(_Canvas.GetAnnotationsOnly()));
+            footer.AddMeasurementsTag(FooterAnnotations.Write(_Canvas.GetMeasurementsOnly()));
+            if (_Canvas.CalibrationChanged)
+            {
+                byte[] calibration = new byte[24];
+                Buffer.BlockCopy(_Canvas.GetCalibrationFooterData(), 0, calibration, 0, 24);
+                footer.AddCalibrationTag(calibration);
+            }
+            footer.WriteTagCache(_Canvas.ImageDPI != _Canvas.LoadedDPI ? _Canvas.SaveImage() : null);
+            DialogResult = true;
+        }
+
+        // Keys go to the canvas (label text, zoom, panning), except while a panel's field has focus.
+        private void Window_PreviewKeyDown(object sender, KeyEventArgs e)
+        {
+            if (!PropertiesHost.IsKeyboardFocusWithin)
+                _Canvas.HandleKeyDown(e);
+        }
+
+        private void Window_PreviewKeyUp(object sender, KeyEventArgs e)
+        {
+            if (!PropertiesHost.IsKeyboardFocusWithin)
+                _Canvas.HandleKeyUp(e);
+        }
+
+        private void Window_PreviewTextInput(object sender, TextCompositionEventArgs e)
+        {
+            if (!PropertiesHost.IsKeyboardFocusWithin)
+                _Canvas.HandleTextInput(e);
+        }
+    }
+}
