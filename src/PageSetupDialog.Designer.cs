@@ -50,6 +50,8 @@ namespace Imaging.Reports
             this.grpUnits = new System.Windows.Forms.GroupBox();
             this.rbInches = new System.Windows.Forms.RadioButton();
             this.rbMillimeters = new System.Windows.Forms.RadioButton();
+            this.lblPrinter = new System.Windows.Forms.Label();
+            this.cboPrinter = new System.Windows.Forms.ComboBox();
             this.chkSetAsDefault = new System.Windows.Forms.CheckBox();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
@@ -272,32 +274,50 @@ namespace Imaging.Reports
             this.rbMillimeters.UseVisualStyleBackColor = true;
             this.rbMillimeters.CheckedChanged += new System.EventHandler(this.rbUnits_CheckedChanged);
             // 
+            // lblPrinter
+            // 
+            this.lblPrinter.AutoSize = true;
+            this.lblPrinter.Location = new System.Drawing.Point(12, 213);
+            this.lblPrinter.Name = "lblPrinter";
+            this.lblPrinter.Size = new System.Drawing.Size(40, 13);
+            this.lblPrinter.TabIndex = 4;
+            this.lblPrinter.Text = "Printer:";
+            // 
+            // cboPrinter
+            // 
+            this.cboPrinter.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cboPrinter.FormattingEnabled = true;
+            this.cboPrinter.Location = new System.Drawing.Point(70, 210);
+            this.cboPrinter.Name = "cboPrinter";
+            this.cboPrinter.Size = new System.Drawing.Size(340, 21);
+            this.cboPrinter.TabIndex = 5;
+            // 
             // chkSetAsDefault
             // 
             this.chkSetAsDefault.AutoSize = true;
-            this.chkSetAsDefault.Location = new System.Drawing.Point(12, 212);
+            this.chkSetAsDefault.Location = new System.Drawing.Point(12, 240);
             this.chkSetAsDefault.Name = "chkSetAsDefault";
             this.chkSetAsDefault.Size = new System.Drawing.Size(186, 17);
-            this.chkSetAsDefault.TabIndex = 4;
+            this.chkSetAsDefault.TabIndex = 6;
             this.chkSetAsDefault.Text = "Use these settings as the default";
             this.chkSetAsDefault.UseVisualStyleBackColor = true;
             // 
             // btnOK
             // 
-            this.btnOK.Location = new System.Drawing.Point(254, 240);
+            this.btnOK.Location = new System.Drawing.Point(254, 268);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 23);
-            this.btnOK.TabIndex = 5;
+            this.btnOK.TabIndex = 7;
             this.btnOK.Text = "OK";
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
             // btnCancel
             // 
-            this.btnCancel.Location = new System.Drawing.Point(335, 240);
+            this.btnCancel.Location = new System.Drawing.Point(335, 268);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 23);
-            this.btnCancel.TabIndex = 6;
+            this.btnCancel.TabIndex = 8;
             this.btnCancel.Text = "Cancel";
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
@@ -306,10 +326,12 @@ namespace Imaging.Reports
             // 
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
-            this.ClientSize = new System.Drawing.Size(422, 275);
+            this.ClientSize = new System.Drawing.Size(422, 303);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
             this.Controls.Add(this.chkSetAsDefault);
+            this.Controls.Add(this.cboPrinter);
+            this.Controls.Add(this.lblPrinter);
             this.Controls.Add(this.grpUnits);
             this.Controls.Add(this.grpMargins);
             this.Controls.Add(this.grpOrientation);
@@ -358,6 +380,8 @@ namespace Imaging.Reports
         private System.Windows.Forms.GroupBox grpUnits;
         private System.Windows.Forms.RadioButton rbInches;
         private System.Windows.Forms.RadioButton rbMillimeters;
+        private System.Windows.Forms.Label lblPrinter;
+        private System.Windows.Forms.ComboBox cboPrinter;
         private System.Windows.Forms.CheckBox chkSetAsDefault;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing.Printing;
 using System.Windows.Forms;
 
 namespace Imaging.Reports
@@ -6,8 +7,9 @@ namespace Imaging.Reports
     /// <summary>
     /// Edits a PageSetupData: paper size (a standard size or a custom sheet), orientation, margins
     /// and the units they are shown in. Values are kept in inches and shown in the chosen units;
-    /// the custom sheet is given as its portrait width and height. SetAsDefault tells the caller
-    /// to store the result as the default page setup.
+    /// the custom sheet is given as its portrait width and height. The preset printer is "(none)" or
+    /// an installed printer. SetAsDefault tells the caller to store the result as the default page
+    /// setup.
     /// </summary>
     public partial class PageSetupDialog : Form
     {
@@ -27,6 +29,9 @@ namespace Imaging.Reports
             foreach (string paper in PageSetupData.GetPaperTypes())
                 cboPaperSize.Items.Add(paper);
             cboPaperSize.Items.Add("Custom");
+            cboPrinter.Items.Add("(none)");
+            foreach (string printer in PrinterSettings.InstalledPrinters)
+                cboPrinter.Items.Add(printer);
 
             SetPageSetupData(new PageSetupData());
         }
@@ -68,6 +73,8 @@ namespace Imaging.Reports
             ShowInches(txtBottom, data.MarginBottom);
             ShowInches(txtLeft, data.MarginLeft);
             ShowInches(txtRight, data.MarginRight);
+            // A preset printer that is not installed here shows as "(none)".
+            cboPrinter.SelectedIndex = Math.Max(0, cboPrinter.Items.IndexOf(data.DefaultPrinter));
 
             _Updating = false;
             UpdateControls();
@@ -103,6 +110,7 @@ namespace Imaging.Reports
             psd.MarginBottom = ReadInches(txtBottom, _Data.MarginBottom);
             psd.MarginLeft = ReadInches(txtLeft, _Data.MarginLeft);
             psd.MarginRight = ReadInches(txtRight, _Data.MarginRight);
+            psd.DefaultPrinter = cboPrinter.SelectedIndex > 0 ? cboPrinter.Text : "";
             return psd;
         }
 

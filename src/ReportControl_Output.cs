@@ -602,7 +602,7 @@ namespace Imaging.Reports
                 string fullName = filePrefix + imgName + ext;
                 foreach (char c in Path.GetInvalidPathChars())
                     fullName = fullName.Replace(c.ToString(), " ");
-                string fullPath = folderPath + "\\" + fullName;
+                string fullPath = Path.Combine(folderPath, fullName);
 
                 // An existing name gets a counter starting at 2, e.g. "Front.jpg", then "Front
                 // (2).jpg", then "Front (3).jpg".
@@ -612,7 +612,7 @@ namespace Imaging.Reports
                     fullName = filePrefix + imgName + " (" + i.ToString() + ")" + ext;
                     foreach (char c in Path.GetInvalidFileNameChars())
                         fullName = fullName.Replace(c.ToString()," ");
-                    fullPath = folderPath + "\\" + fullName;
+                    fullPath = Path.Combine(folderPath, fullName);
                     i++;
                 }
 

@@ -1,6 +1,11 @@
 using System;
 using System.Data.Common;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Imaging.Reports;
 using Imaging.Reports.ReportObjects;
 using Xunit;
@@ -95,6 +100,67 @@ namespace Imaging.Reports.Tests
                 Assert.Equal(1, dialog.GetLastTpIndex("P1"));
                 Assert.Equal(-1, dialog.GetLastTpIndex("nobody"));
             }
+        }
+
+        /// <summary>
+        /// Image properties: the 2D sources are the images stored at the image's timepoint, and
+        /// picking one loads its file from the working folder (here the current directory).
+        /// </summary>
+        [Fact]
+        public void ImageSourceListHoldsTheTimepointsImagesAndPickingOneLoadsIt()
+        {
+            AddTimepoint("0", "2015-03-10");
+            AddTimepoint("1", "2017-06-01");
+            foreach (string[] image in new[] { new[] { "0", "52" }, new[] { "1", "51" }, new[] { "1", "10" } })
+                Exec("insert into TimepointImages (tpiID, patID, tpID, tpiImageType) select @p0, patID, tpID, @p1 from Timepoints where tpCode = @p2",
+                    Guid.NewGuid().ToString(), image[1], image[0]);
+            new Bitmap(40, 30).Save(Path.Combine(_Dir, "P101.I51"), ImageFormat.Png);
+            ZalneDor.GetIniString("Environment", "Working", false);
+            ReportControl ctrl = new ReportControl();
+            ReportPage page = new ReportPage(ctrl);
+            ReportImage target = new ReportImage(Guid.Empty);
+            target.MisarioPatientID = "P1";
+            target.MisarioPatientTimepoint = 1;
+            page.AddReportObject(target);
+
+            target.ShowProperties();
+            ReportImagePropDialog dlg = Application.OpenForms.OfType<ReportImagePropDialog>().Single();
+            ComboBox sources = (ComboBox)typeof(ReportImagePropDialog).GetField("comboRalraRix", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+            Assert.Equal(new[] { "(none)", "Facial Profile", "X-ray Panoramic" }, sources.Items.Cast<object>().Select(item => item.ToString()));
+            sources.SelectedIndex = 2;
+            dlg.Close();
+            ctrl.DisposeControl();
+
+            Assert.Equal(Path.Combine(_Dir, "P101.I51"), Path.GetFullPath(target.LoadedImagePath));
+            Assert.Equal(new Size(40, 30), target.LoadedImage.Size);
+        }
+
+        /// <summary>
+        /// Tracings of two timepoints superimposed on one image, the first of them never digitized:
+        /// the image takes the digitized tracing's size and shows its lines.
+        /// </summary>
+        [Fact]
+        public void SuperimpositionLeavesOutATimepointWithoutDigitization()
+        {
+            AddTimepoint("0", "2015-03-10");
+            AddTimepoint("1", "2017-06-01");
+            File.AppendAllText("Misario.ini", "DIGI=" + _Dir + "\n");
+            ZalneDor.GetIniString("Environment", "DIGI", "", false);
+            ZalneDor.GetIniString("Environment", "Working", false);
+            new Bitmap(200, 100).Save("P100.I50", ImageFormat.Png);
+            new Bitmap(200, 100).Save("P101.I50", ImageFormat.Png);
+            File.WriteAllLines("P101.I50.dig", new[] { "Image 200 100 100", "S 20 50", "N 180 50" });
+            ReportImage image = new ReportImage(Guid.Empty);
+            image.Width = 2;
+            image.Height = 1;
+            foreach (int timepoint in new[] { 0, 1 })
+                image.AddSuperimposition(new SuperimposeTracingInfo { PatientID = "P1", Timepoint = timepoint, ImageType = 5, ImageView = 0 });
+
+            Bitmap page = new Bitmap(200, 100);
+            using (Graphics g = Graphics.FromImage(page))
+                image.Draw(g, new Point(100, 100), true);
+
+            Assert.Contains(Enumerable.Range(0, 200 * 100).Select(i => page.GetPixel(i % 200, i / 200)), c => c.R > 200 && c.G < 60);
         }
     }
 }

@@ -103,5 +103,25 @@ namespace Imaging.Reports.Tests
                 .GetField("mnuFilePrint", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ctrl);
             AssertPrintsTwoPagePdf(ctrl, filePrint.PerformClick);
         }
+
+        /// <summary>
+        /// Page Setup: the printer chosen is the page's preset printer, shown again when the page's
+        /// setup is edited once more; "(none)" leaves the page without one.
+        /// </summary>
+        [Fact]
+        public void PageSetupKeepsThePresetPrinterChosen()
+        {
+            FieldInfo field = typeof(PageSetupDialog).GetField("cboPrinter", BindingFlags.NonPublic | BindingFlags.Instance);
+            using (PageSetupDialog first = new PageSetupDialog())
+            using (PageSetupDialog again = new PageSetupDialog())
+            {
+                ((ComboBox)field.GetValue(first)).SelectedItem = "PDF";
+                again.SetPageSetupData(first.GetPageSetupData());
+                Assert.Equal("PDF", again.GetPageSetupData().DefaultPrinter);
+
+                ((ComboBox)field.GetValue(again)).SelectedIndex = 0;
+                Assert.Equal("", again.GetPageSetupData().DefaultPrinter);
+            }
+        }
     }
 }
