@@ -177,7 +177,9 @@ namespace Imaging.Reports
                     snapshot.ParentPage.AddReportObject(obj);
                 }
 
-                RestoreBounds(obj, snapshot);
+                // A group only goes back to its page; its position and children are not restored.
+                if (!(obj is ReportObjectGroup))
+                    RestoreBounds(obj, snapshot);
                 obj.Parent.IsDirty = true;
             }
         }

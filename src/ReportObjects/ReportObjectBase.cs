@@ -83,7 +83,6 @@ namespace Imaging.Reports.ReportObjects
             System.IntPtr desktop = g.GetHdc();
             int LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSX);
             int PhysicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY);
-            g.ReleaseHdc(desktop);
             return (float)LogicalScreenHeight / 96;
         }
 

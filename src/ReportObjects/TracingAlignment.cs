@@ -10,7 +10,7 @@ namespace Imaging.Reports.ReportObjects
         CenterAll,
         /// <summary>The image's top left corner on the frame's top left corner.</summary>
         TOP_LEFT,
-        /// <summary>The frame centred on the tracing's landmarks rather than on the film.</summary>
+        /// <summary>The frame centred on the landmark U1, the upper incisor tip, rather than on the film.</summary>
         TOOTH_POINT_1
     }
 }

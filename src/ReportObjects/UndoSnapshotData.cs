@@ -43,7 +43,7 @@ namespace Imaging.Reports.ReportObjects
     }
 
     /// <summary>
-    /// A group only records its page; its position comes from the common part.
+    /// A group only records its page.
     /// </summary>
     public class GroupSnapshotData : IUndoSnapshotData
     {

@@ -50,7 +50,6 @@ namespace Imaging.Ceph
     internal class OutlineDefinition
     {
         public string Kind;
-        public string Name;
         public string[] Landmarks;
     }
 
@@ -113,7 +112,7 @@ namespace Imaging.Ceph
                         case "structure":
                         case "stream":
                         case "tooth":
-                            outlines.Add(new OutlineDefinition { Kind = f[0], Name = f[1], Landmarks = SplitNames(f[2]) });
+                            outlines.Add(new OutlineDefinition { Kind = f[0], Landmarks = SplitNames(f[2]) });
                             break;
                         case "register":
                             _Registration = SplitNames(f[1]);

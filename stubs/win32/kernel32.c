@@ -1,9 +1,8 @@
 /*
- * Stand-in for kernel32.dll (Windows API) under Mono on Linux: the locale's paper size, global
- * memory locking and library loading, for the functions the library P/Invokes.
+ * Stand-in for kernel32.dll (Windows API) under Mono on Linux: the locale's paper size and global
+ * memory locking, for the functions the library P/Invokes.
  */
 #define _GNU_SOURCE
-#include <dlfcn.h>
 #include <langinfo.h>
 #include <locale.h>
 #include <stdint.h>
@@ -70,19 +69,4 @@ int GlobalUnlock(void *hMem)
 {
     (void)hMem;
     return 0;
-}
-
-void *LoadLibrary(const char *path)
-{
-    return dlopen(path, RTLD_NOW);
-}
-
-void *GetProcAddress(void *hModule, const char *procName)
-{
-    return dlsym(hModule, procName);
-}
-
-int FreeLibrary(void *hModule)
-{
-    return dlclose(hModule) == 0;
 }

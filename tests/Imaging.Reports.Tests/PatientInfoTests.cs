@@ -11,19 +11,13 @@ namespace Imaging.Reports.Tests
     /// Patient values read from an SQLite patient database made from the stand-in's schema.sql,
     /// named in Misario.ini in a temporary current directory.
     /// </summary>
-    public class PatientInfoTests : IDisposable
+    public class PatientInfoTests : IniFolderTests
     {
         private const string PatID = "a0000000-0000-0000-0000-000000000001";
-        private readonly string _OldDir = Environment.CurrentDirectory;
-        private readonly string _Dir = Path.Combine(Path.GetTempPath(), "patientinfo-" + Guid.NewGuid().ToString("N"));
         private readonly DbConnection _Conn;
 
-        public PatientInfoTests()
+        public PatientInfoTests() : base("[Environment]\nDatabase=patients.db\n")
         {
-            Directory.CreateDirectory(_Dir);
-            File.WriteAllText(Path.Combine(_Dir, "Misario.ini"), "[Environment]\nDatabase=patients.db\n");
-            Environment.CurrentDirectory = _Dir;
-
             _Conn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection();
             _Conn.ConnectionString = "Data Source=" + Path.Combine(_Dir, "patients.db");
             _Conn.Open();
@@ -36,12 +30,11 @@ namespace Imaging.Reports.Tests
             Exec("insert into PatientPhones (patID, phIndex, phNumber, phType) values (@p0, @p1, @p2, @p3)", PatID, 0, "555-0100", "H");
         }
 
-        public void Dispose()
+        public override void Dispose()
         {
             VeltalorPatientInfoStrings.Get().PatientID = "";
             _Conn.Dispose();
-            Environment.CurrentDirectory = _OldDir;
-            Directory.Delete(_Dir, true);
+            base.Dispose();
         }
 
         private void Exec(string sql, params object[] values)

@@ -15,23 +15,10 @@ namespace Imaging.Reports.Tests
     /// Report images drawn on a page, saved into a template and loaded back, and found in the
     /// working folder named in Misario.ini of a temporary current directory.
     /// </summary>
-    public class ReportImageTests : IDisposable
+    public class ReportImageTests : IniFolderTests
     {
-        private readonly string _OldDir = Environment.CurrentDirectory;
-        private readonly string _Dir = Path.Combine(Path.GetTempPath(), "reportimage-" + Guid.NewGuid().ToString("N"));
-
-        public ReportImageTests()
+        public ReportImageTests() : base("[Environment]\nWorking={0}\n")
         {
-            Directory.CreateDirectory(_Dir);
-            File.WriteAllText(Path.Combine(_Dir, "Misario.ini"), "[Environment]\nWorking=" + _Dir + "\n");
-            Environment.CurrentDirectory = _Dir;
-            ZalneDor.GetIniString("Environment", "Working", false);
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = _OldDir;
-            Directory.Delete(_Dir, true);
         }
 
         private static Bitmap SolidImage(int width, int height, int dpi, Color color)

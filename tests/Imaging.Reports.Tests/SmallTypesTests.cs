@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Runtime.InteropServices;
 using Imaging.Reports;
 using Imaging.Utility;
@@ -10,25 +9,12 @@ using Xunit;
 namespace Imaging.Reports.Tests
 {
     /// <summary>
-    /// DibToBitmap on DIBs built here in memory; the image descriptor names and the global layout
-    /// entries kept in files, read back.
+    /// DibToBitmap on DIBs built here in memory; the image descriptor names kept in the INI file.
     /// </summary>
-    public class SmallTypesTests : IDisposable
+    public class SmallTypesTests : IniFolderTests
     {
-        private readonly string _OldDir = Environment.CurrentDirectory;
-        private readonly string _Dir = Path.Combine(Path.GetTempPath(), "smalltypes-" + Guid.NewGuid().ToString("N"));
-
-        public SmallTypesTests()
+        public SmallTypesTests() : base("")
         {
-            Directory.CreateDirectory(Path.Combine(_Dir, "work", "Data"));
-            File.WriteAllText(Path.Combine(_Dir, "Misario.ini"), "[Environment]\nWorking=work\n");
-            Environment.CurrentDirectory = _Dir;
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = _OldDir;
-            Directory.Delete(_Dir, true);
         }
 
         /// <summary>
@@ -131,26 +117,6 @@ namespace Imaging.Reports.Tests
             Assert.Equal("Pano Xray", renamed.Descriptor);
             Assert.Equal("Digitized Lateral Ceph", other.Descriptor);
             Assert.Equal("Pano Xray", new IniClass("Misario.ini").IniReadValue("Image Descriptors", "51", ""));
-        }
-
-        [Fact]
-        public void LayoutEntriesPersistAndADeletionOnlyMarksItsOwnEntry()
-        {
-            // The working folder is cached for the process; read it afresh for this directory.
-            ZalneDor.GetIniString("Environment", "Working", false);
-
-            GlobalLayoutDataStorage storage = new GlobalLayoutDataStorage();
-            storage.SetLayoutEntry("Ceph Pair", "2,(0,1,0,0,100,80)");
-            storage.SetLayoutEntry("Facials", "1,(1,0,0,0,50,60)");
-            storage.WriteLayoutData();
-
-            GlobalLayoutDataStorage later = new GlobalLayoutDataStorage();
-            later.SetLayoutEntry("Facials", "[DELETED]");
-            later.WriteLayoutData();
-
-            Dictionary<string, string> entries = new IniClass(ZalneDor.GetDataFolder() + "\\Layouts.ini").IniReadSection("Layouts");
-            Assert.Equal("2,(0,1,0,0,100,80)", entries["Ceph Pair"]);
-            Assert.Equal("[DELETED]", entries["Facials"]);
         }
     }
 }

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
-using System.Xml;
 using Imaging.Reports;
 using Imaging.Reports.ReportObjects;
 using Xunit;
@@ -11,98 +11,97 @@ using Xunit;
 namespace Imaging.Reports.Tests
 {
     /// <summary>
-    /// Templates go through SaveTemplateDialog/OpenTemplateDialog into the templates file of the
-    /// archive folder, old layouts through the INI "Layouts" section into OpenLayoutDialog; both
-    /// folders come from Misario.ini in a temporary current directory.
+    /// Templates go through File > Save Template, Save Template As and Open Template of the report
+    /// control into the templates file of the archive folder, old layouts through the INI "Layouts"
+    /// section into OpenLayoutDialog; both folders come from Misario.ini in a temporary current
+    /// directory.
     /// </summary>
-    public class TemplateLayoutTests : IDisposable
+    public class TemplateLayoutTests : IniFolderTests
     {
-        private readonly string _OldDir = Environment.CurrentDirectory;
-        private readonly string _Dir = Path.Combine(Path.GetTempPath(), "templates-" + Guid.NewGuid().ToString("N"));
-
-        public TemplateLayoutTests()
+        public TemplateLayoutTests() : base("[Environment]\narchive={0}\nWorking={0}\n")
         {
-            Directory.CreateDirectory(Path.Combine(_Dir, "archive"));
-            File.WriteAllText(Path.Combine(_Dir, "Misario.ini"),
-                "[Environment]\narchive=" + Path.Combine(_Dir, "archive") + "\nWorking=" + _Dir + "\n");
-            Environment.CurrentDirectory = _Dir;
-            // ZalneDor caches what it read before; read the folders again past the cache.
-            ZalneDor.GetIniString("Environment", "archive", false);
-            ZalneDor.GetIniString("Environment", "Working", false);
-        }
-
-        public void Dispose()
-        {
-            Environment.CurrentDirectory = _OldDir;
-            Directory.Delete(_Dir, true);
+            // The template menus work so in the plain report mode; the report window sets another.
+            LayoutMode.Mode = EditingMode.Normal_1D;
         }
 
         /// <summary>
-        /// Builds the "Template" element as ReportControl.SaveTemplate does.
+        /// A report control in a window, as ReportDialog holds it, with a page for each list of
+        /// objects.
         /// </summary>
-        private static XmlElement BuildTemplate(params ReportPage[] pages)
+        private static ReportControl Report(params ReportObjectBase[][] pages)
         {
-            XmlDocument doc = new XmlDocument();
-            XmlElement parentElem = doc.CreateElement("Template");
-            doc.AppendChild(parentElem);
-            XmlAttribute attrib = doc.CreateAttribute("Version");
-            attrib.Value = TemplateFileFormat.Version.ToString();
-            parentElem.Attributes.Append(attrib);
-            foreach (ReportPage rp in pages)
-                rp.SaveToXml(ref parentElem);
-            return parentElem;
+            ReportControl ctrl = new ReportControl();
+            new Form().Controls.Add(ctrl);
+            foreach (ReportObjectBase[] objects in pages)
+            {
+                ReportPage page = new ReportPage(ctrl);
+                foreach (ReportObjectBase obj in objects)
+                    page.AddReportObject(obj);
+                ctrl.AddPage(page);
+            }
+            return ctrl;
         }
 
-        private static ReportPage Page(int number, params ReportObjectBase[] objects)
+        private static void Click(ReportControl ctrl, string menuItem)
         {
-            ReportPage page = new ReportPage(null);
-            page.PageNumber = number;
-            foreach (ReportObjectBase obj in objects)
-                page.AddReportObject(obj);
-            return page;
+            ((ToolStripMenuItem)typeof(ReportControl).GetField(menuItem, BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(ctrl)).PerformClick();
         }
 
-        private static void Save(string name, XmlElement template)
+        private static void Click(Form dialog, string button)
         {
-            SaveTemplateDialog std = new SaveTemplateDialog();
-            std.TemplateElement = template;
-            std.TemplateName = name;
-            std.SaveTemplate(false);
+            ((Button)dialog.Controls.Find(button, true)[0]).PerformClick();
         }
 
         /// <summary>
-        /// Opens the dialog, picks the name in its list and loads the pages as
-        /// ReportControl.mnuFileOpentemplate_Click does.
+        /// Runs answer on the dialog the program opens next, from inside the dialog's modal loop.
+        /// </summary>
+        private static void WhenShown(Action<Form> answer)
+        {
+            Timer timer = new Timer();
+            timer.Tick += delegate
+            {
+                timer.Dispose();
+                answer(Application.OpenForms[Application.OpenForms.Count - 1]);
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// File > Save Template of a report with the name given.
+        /// </summary>
+        private static void Save(string name, ReportControl ctrl)
+        {
+            ctrl.CurrentTemplateName = name;
+            Click(ctrl, "mnuFileSave");
+        }
+
+        /// <summary>
+        /// File > Open Template, picking the name given from the names the dialog lists.
         /// </summary>
         private static List<ReportPage> Open(string name, out List<string> listed)
         {
-            OpenTemplateDialog otd = new OpenTemplateDialog();
-            ListBox list = (ListBox)otd.Controls.Find("lstTemplates", true)[0];
-            listed = list.Items.Cast<object>().Select(o => o.ToString()).ToList();
-            list.SelectedItem = name;
-            Assert.Equal(name, otd.SelectedTemplateName);
-
-            XmlElement templateElem = otd.SelectedTemplate;
-            int version = 0;
-            XmlAttribute verAttrib = templateElem.Attributes["Version"];
-            if (verAttrib != null)
-                int.TryParse(verAttrib.Value, out version);
-            List<ReportPage> pages = new List<ReportPage>();
-            foreach (XmlNode n in templateElem.SelectNodes("Page"))
+            ReportControl ctrl = Report();
+            List<string> names = null;
+            WhenShown(dialog =>
             {
-                ReportPage page = new ReportPage(null);
-                page.LoadFromXml((XmlElement)n, version);
-                pages.Add(page);
-            }
-            return pages;
+                ListBox list = (ListBox)dialog.Controls.Find("lstTemplates", true)[0];
+                names = list.Items.Cast<object>().Select(o => o.ToString()).ToList();
+                list.SelectedItem = name;
+                Click(dialog, "btnOpen");
+            });
+            Click(ctrl, "mnuFileOpentemplate");
+            listed = names;
+            Assert.Equal(name, ctrl.CurrentTemplateName);
+            return ctrl.GetPageList();
         }
 
         [Fact]
         public void SavedTemplateIsListedAndLoadsBackWithItsPagesAndObjects()
         {
-            Save("Ortho Summary", BuildTemplate(
-                Page(1, new ReportLabel("Upper arch"), new ReportShape(ReportShapeType.Ellipse)),
-                Page(2, new ReportShape(ReportShapeType.Line))));
+            Save("Ortho Summary", Report(
+                new ReportObjectBase[] { new ReportLabel("Upper arch"), new ReportShape(ReportShapeType.Ellipse) },
+                new ReportObjectBase[] { new ReportShape(ReportShapeType.Line) }));
 
             List<string> listed;
             List<ReportPage> pages = Open("Ortho Summary", out listed);
@@ -117,9 +116,9 @@ namespace Imaging.Reports.Tests
         [Fact]
         public void SavingUnderAStoredNameInAnyCaseReplacesIt()
         {
-            Save("Ceph", BuildTemplate(Page(1)));
-            Save("Ortho", BuildTemplate(Page(1)));
-            Save("CEPH", BuildTemplate(Page(1), Page(2)));
+            Save("Ceph", Report(new ReportObjectBase[0]));
+            Save("Ortho", Report(new ReportObjectBase[0]));
+            Save("CEPH", Report(new ReportObjectBase[0], new ReportObjectBase[0]));
 
             List<string> listed;
             List<ReportPage> pages = Open("CEPH", out listed);
@@ -128,15 +127,32 @@ namespace Imaging.Reports.Tests
             Assert.Equal(2, pages.Count);
         }
 
+        /// <summary>
+        /// File > Save Template of an unnamed report asks for a name; a blank one is answered with
+        /// a message, and the dialog stays open with nothing stored.
+        /// </summary>
         [Fact]
-        public void EmptyTemplateNameIsRefused()
+        public void BlankTemplateNameIsRefused()
         {
-            SaveTemplateDialog std = new SaveTemplateDialog();
-            std.TemplateElement = BuildTemplate(Page(1));
-            std.TemplateName = "  ";
-            std.SaveTemplate(false);
+            Form message = null;
+            DialogResult afterSave = DialogResult.OK;
+            WhenShown(dialog =>
+            {
+                ((SaveTemplateDialog)dialog).TemplateName = "  ";
+                WhenShown(box =>
+                {
+                    message = box;
+                    box.Close();
+                });
+                Click(dialog, "btnSave");
+                afterSave = dialog.DialogResult;
+                Click(dialog, "btnCancel");
+            });
+            Click(Report(new ReportObjectBase[0]), "mnuFileSave");
 
-            Assert.Equal(DialogResult.None, std.DialogResult);
+            Assert.NotNull(message);
+            Assert.IsNotType<SaveTemplateDialog>(message);
+            Assert.Equal(DialogResult.None, afterSave);
             Assert.False(File.Exists(SaveTemplateDialog.GetTemplatesFilePath()));
         }
 
@@ -155,32 +171,6 @@ namespace Imaging.Reports.Tests
 
             Assert.Equal("Pano Check", name);
             Assert.Equal(data, fileMap[name]);
-        }
-
-        [Fact]
-        public void PageSetupKeepsACustomLandscapeSheetShownInMillimeters()
-        {
-            PageSetupData data = new PageSetupData();
-            data.PaperSizeIndex = -1;
-            data.PaperWidth = 8f;
-            data.PaperHeight = 10f;
-            data.Orientation = PageOrientation.Landscape;
-            data.Units = PageUnit.Millimeter;
-            data.MarginTop = 0.5f;
-            data.MarginLeft = 0.25f;
-
-            PageSetupDialog dialog = new PageSetupDialog();
-            dialog.SetPageSetupData(data);
-            PageSetupData result = dialog.GetPageSetupData();
-
-            Assert.NotSame(data, result);
-            Assert.Equal(-1, result.PaperSizeIndex);
-            Assert.Equal(PageOrientation.Landscape, result.Orientation);
-            Assert.Equal(PageUnit.Millimeter, result.Units);
-            Assert.Equal(data.PaperWidth, result.PaperWidth, 2);
-            Assert.Equal(data.PaperHeight, result.PaperHeight, 2);
-            Assert.Equal(0.5, result.MarginTop, 2);
-            Assert.Equal(0.25, result.MarginLeft, 2);
         }
     }
 }

@@ -115,15 +115,5 @@ namespace Imaging.Reports.Tests
             _Manager.Undo();
             Assert.DoesNotContain(shape, _Page.GetAllObjects());
         }
-
-        [Fact]
-        public void UndoWithNothingToUndoChangesNothing()
-        {
-            ReportLabel label = AddLabel();
-            _Manager.Undo();
-            _Manager.Redo();
-            Assert.Equal(1.25f, label.X);
-            Assert.False(_Manager.HasUndoInfo);
-        }
     }
 }

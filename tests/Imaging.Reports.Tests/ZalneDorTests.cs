@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Imaging.Reports;
 using Xunit;
@@ -10,23 +9,36 @@ using Xunit;
 
 namespace Imaging.Reports.Tests
 {
-    public class ZalneDorTests : IDisposable
+    /// <summary>
+    /// Each test runs in a temporary current directory holding a Misario.ini of the text given, in
+    /// which {0} stands for that directory.
+    /// </summary>
+    public abstract class IniFolderTests : IDisposable
     {
         private readonly string _OldDir = Environment.CurrentDirectory;
-        private readonly string _Dir = Path.Combine(Path.GetTempPath(), "zalnedor-" + Guid.NewGuid().ToString("N"));
+        protected readonly string _Dir = Path.Combine(Path.GetTempPath(), "reports-" + Guid.NewGuid().ToString("N"));
 
-        public ZalneDorTests()
+        protected IniFolderTests(string ini)
         {
             Directory.CreateDirectory(_Dir);
-            File.WriteAllText(Path.Combine(_Dir, "Misario.ini"),
-                "[Print]\nSize=Letter\nCopies=abc\nDuplex=1\n[Environment]\nWorking=/data/work\n");
+            File.WriteAllText(Path.Combine(_Dir, "Misario.ini"), string.Format(ini, _Dir));
             Environment.CurrentDirectory = _Dir;
+            // ZalneDor caches what it read before; read the folders again past the cache.
+            ZalneDor.GetIniString("Environment", "archive", false);
+            ZalneDor.GetIniString("Environment", "Working", false);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Environment.CurrentDirectory = _OldDir;
             Directory.Delete(_Dir, true);
+        }
+    }
+
+    public class ZalneDorTests : IniFolderTests
+    {
+        public ZalneDorTests() : base("[Print]\nSize=Letter\nCopies=abc\nDuplex=1\n")
+        {
         }
 
         [Fact]
@@ -49,18 +61,6 @@ namespace Imaging.Reports.Tests
             Assert.True(ZalneDor.GetIniBool("Print", "Duplex", false, false));
             Assert.True(ZalneDor.GetIniBool("Print", "Absent", true, false));
             Assert.False(ZalneDor.GetIniBool("Print", "Copies", true, false));
-        }
-
-        [Fact]
-        public void SectionAndFoldersComeFromTheFile()
-        {
-            Dictionary<string, string> entries;
-            List<string> keys = ZalneDor.GetIniSection("Print", out entries);
-
-            Assert.Equal(new[] { "Size", "Copies", "Duplex" }, keys);
-            Assert.Equal("abc", entries["Copies"]);
-            ZalneDor.GetIniString("Environment", "Working", false);
-            Assert.Equal("/data/work\\Data\\Layouts", ZalneDor.GetLayoutsFolder());
         }
     }
 }

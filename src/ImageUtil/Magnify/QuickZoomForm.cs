@@ -184,6 +184,7 @@ namespace Imaging.Reports.ImageUtil.Magnify
         private void Cleanup()
         {
             IsMagnifyRunning = false;
+            IsRefreshScreenCapture = true;
             // A new delegate removes the old one because delegates compare equal by target and
             // method.
             HookManager.MouseClick -= new MouseEventHandler(HookManager_MouseClick);
@@ -608,9 +609,9 @@ namespace Imaging.Reports.ImageUtil.Magnify
         private void QuickZoomForm_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Images are kept while a suspended lens is being reshown, and while a rebuild (which
-            // clears IsRefreshScreenCapture) closes the old lens for a new one that reuses the
-            // capture. The statics are cleared too, so the next launch does not reuse a disposed
-            // bitmap.
+            // clears IsRefreshScreenCapture until Cleanup) closes the old lens for a new one that
+            // reuses the capture. The statics are cleared too, so the next launch does not reuse a
+            // disposed bitmap.
             if (!IsMagnifyRunning && IsRefreshScreenCapture)
             {
                 if (mImageMagnifier != null)

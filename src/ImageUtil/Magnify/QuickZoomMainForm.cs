@@ -71,8 +71,8 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 _Singleton.Focus();
 
                 bool bIsSuspended = _Singleton.globalZoom.IsSuspended;
-                // Close the old lens. It is not disposed: its modal loop is still running below
-                // this call, and under Mono that loop never ends once its window is destroyed.
+                QuickZoomForm oldZoom = _Singleton.globalZoom;
+                // empty the zoom box to free the resources
                 if (_Singleton.globalZoom != null)
                 {
                     _Singleton.globalZoom.Close();
@@ -86,6 +86,9 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 {
                     _Singleton.globalZoom.ShowAtLocation(_Singleton.globalZoom.Location);
                 }
+                // Disposed only now: under Mono, disposing the old lens before the new one's modal
+                // loop fails.
+                oldZoom.Dispose();
             }
         }
 

@@ -41,8 +41,7 @@ namespace Imaging.Reports.ImageUtil.SpotLightTool
             if (_Singleton != null)
             {
                 _Singleton.Focus();
-                // The old window is closed, not disposed: its modal loop is still running below this
-                // call, and under Mono that loop never ends once its window is destroyed.
+                SpotLight oldSpotLight = _Singleton.globalSpotLight;
                 if (_Singleton.globalSpotLight != null)
                 {
                     _Singleton.globalSpotLight.Close();
@@ -53,6 +52,12 @@ namespace Imaging.Reports.ImageUtil.SpotLightTool
                 {
                     _Singleton.globalSpotLight.ShowAtLocation(_Singleton.globalSpotLight.Location);
                 }                
+                // Disposed only now: under Mono, disposing the old window before the new one's modal
+                // loop fails.
+                if (oldSpotLight != null)
+                {
+                    oldSpotLight.Dispose();
+                }
             }
         }
 
