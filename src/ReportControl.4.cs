@@ -522,7 +522,9 @@ namespace Imaging.Reports
 						ShowTitle = OptionsContainer.GetDefaultImageTitles(),
 						ShowScaleLabel = OptionsContainer.GetDefaultScaleLabels(),
 						ShowAnnotations = _ShowImageAnnotations,
-						ShowAnonymizers = _ShowImageAnonymizers
+						ShowAnonymizers = _ShowImageAnonymizers,
+						MisarioPatientID = VeltalorPatientInfoStrings.Get().PatientID,
+						MisarioPatientTimepoint = VeltalorPatientInfoStrings.Get().TP
 					};
 					break;
 

@@ -83,6 +83,7 @@ namespace Imaging.Reports.ReportObjects
             System.IntPtr desktop = g.GetHdc();
             int LogicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSX);
             int PhysicalScreenHeight = GetDeviceCaps(desktop, (int)DeviceCap.LOGPIXELSY);
+            g.ReleaseHdc(desktop); // under Mono a Graphics finalized with its HDC taken ends the process
             return (float)LogicalScreenHeight / 96;
         }
 

@@ -95,9 +95,19 @@ namespace Imaging.Reports.Tests
             }
         }
 
+        private static Bitmap Solid(int width, int height, Color color)
+        {
+            Bitmap bmp = new Bitmap(width, height);
+            using (Graphics g = Graphics.FromImage(bmp))
+                g.Clear(color);
+            return bmp;
+        }
+
         /// <summary>
         /// Image properties: the 2D sources are the images stored at the image's timepoint, and
-        /// picking one loads its file from the working folder (here the current directory).
+        /// picking one loads its file from the working folder (here the current directory) in
+        /// place of the gallery's image and its hi-res file, on screen and on paper; the
+        /// properties open again with it selected.
         /// </summary>
         [Fact]
         public void ImageSourceListHoldsTheTimepointsImagesAndPickingOneLoadsIt()
@@ -107,11 +117,16 @@ namespace Imaging.Reports.Tests
             foreach (string[] image in new[] { new[] { "0", "52" }, new[] { "1", "51" }, new[] { "1", "10" } })
                 Exec("insert into TimepointImages (tpiID, patID, tpID, tpiImageType) select @p0, patID, tpID, @p1 from Timepoints where tpCode = @p2",
                     Guid.NewGuid().ToString(), image[1], image[0]);
-            new Bitmap(40, 30).Save(Path.Combine(_Dir, "P101.I51"), ImageFormat.Png);
+            Solid(40, 30, Color.Blue).Save(Path.Combine(_Dir, "P101.I51"), ImageFormat.Png);
+            Solid(40, 30, Color.Red).Save(Path.Combine(_Dir, "gallery.png"), ImageFormat.Png);
             ZalneDor.GetIniString("Environment", "Working", false);
             ReportControl ctrl = new ReportControl();
             ReportPage page = new ReportPage(ctrl);
             ReportImage target = new ReportImage(Guid.Empty);
+            target.Width = 2;
+            target.Height = 1;
+            target.LoadedImage = Solid(40, 30, Color.Red);
+            target.HiResImagePath = Path.Combine(_Dir, "gallery.png");
             target.MisarioPatientID = "P1";
             target.MisarioPatientTimepoint = 1;
             page.AddReportObject(target);
@@ -122,38 +137,56 @@ namespace Imaging.Reports.Tests
             Assert.Equal(new[] { "(none)", "Facial Profile", "X-ray Panoramic" }, sources.Items.Cast<object>().Select(item => item.ToString()));
             sources.SelectedIndex = 2;
             dlg.Close();
+            target.ShowProperties();
+            dlg = Application.OpenForms.OfType<ReportImagePropDialog>().Single();
+            Assert.Equal("X-ray Panoramic", dlg.ImageType.ToString());
+            dlg.Close();
             ctrl.DisposeControl();
 
             Assert.Equal(Path.Combine(_Dir, "P101.I51"), Path.GetFullPath(target.LoadedImagePath));
-            Assert.Equal(new Size(40, 30), target.LoadedImage.Size);
+            Bitmap paper = new Bitmap(200, 100);
+            using (Graphics g = Graphics.FromImage(paper))
+                target.Draw(g, new Point(100, 100), true);
+            Assert.Equal(Color.Blue.ToArgb(), paper.GetPixel(100, 50).ToArgb());
         }
 
         /// <summary>
         /// Tracings of two timepoints superimposed on one image, the first of them never digitized:
-        /// the image takes the digitized tracing's size and shows its lines.
+        /// the image takes the digitized tracing's size and shows its lines, also where the
+        /// report rounds the corners of photos.
         /// </summary>
         [Fact]
         public void SuperimpositionLeavesOutATimepointWithoutDigitization()
         {
             AddTimepoint("0", "2015-03-10");
             AddTimepoint("1", "2017-06-01");
-            File.AppendAllText("Misario.ini", "DIGI=" + _Dir + "\n");
+            File.AppendAllText("Misario.ini", "DIGI=" + _Dir + "\n[Defaults]\nDisplayPhotoCornerRoundedness=20\n");
             ZalneDor.GetIniString("Environment", "DIGI", "", false);
             ZalneDor.GetIniString("Environment", "Working", false);
+            ZalneDor.GetIniInt("Defaults", "DisplayPhotoCornerRoundedness", 0, false);
             new Bitmap(200, 100).Save("P100.I50", ImageFormat.Png);
             new Bitmap(200, 100).Save("P101.I50", ImageFormat.Png);
             File.WriteAllLines("P101.I50.dig", new[] { "Image 200 100 100", "S 20 50", "N 180 50" });
             ReportImage image = new ReportImage(Guid.Empty);
-            image.Width = 2;
-            image.Height = 1;
+            image.Width = 8;
+            image.Height = 4;
             foreach (int timepoint in new[] { 0, 1 })
                 image.AddSuperimposition(new SuperimposeTracingInfo { PatientID = "P1", Timepoint = timepoint, ImageType = 5, ImageView = 0 });
 
-            Bitmap page = new Bitmap(200, 100);
-            using (Graphics g = Graphics.FromImage(page))
-                image.Draw(g, new Point(100, 100), true);
+            // Printed with the corners of photos rounded, at a size too large for a rounded clip.
+            ReportSettings.Get().ApplyCornerRounding = true;
+            Bitmap page = new Bitmap(2400, 1200);
+            try
+            {
+                using (Graphics g = Graphics.FromImage(page))
+                    image.Draw(g, new Point(300, 300), true);
+            }
+            finally
+            {
+                ReportSettings.Get().ApplyCornerRounding = false;
+            }
 
-            Assert.Contains(Enumerable.Range(0, 200 * 100).Select(i => page.GetPixel(i % 200, i / 200)), c => c.R > 200 && c.G < 60);
+            Assert.Contains(Enumerable.Range(0, 2400).Select(x => page.GetPixel(x, 600)), c => c.R > 200 && c.G < 60);
         }
     }
 }

@@ -165,6 +165,31 @@ namespace Imaging.Reports.Tests
             Assert.Equal(Color.Green.ToArgb(), ((Bitmap)image.LoadedImage).GetPixel(39, 29).ToArgb());
         }
 
+        /// <summary>
+        /// Report objects take the desktop's device context for their scale factor when the type
+        /// is first used (run again here, as that was before this test); a Graphics finalized with
+        /// it still taken ends the process under Mono, which the test host only reports.
+        /// </summary>
+        [Fact]
+        public void FullCollectionAfterReportObjectsAreMadeLeavesTheProcessRunning()
+        {
+            List<object> thrown = new List<object>();
+            UnhandledExceptionEventHandler handler = (sender, e) => thrown.Add(e.ExceptionObject);
+            AppDomain.CurrentDomain.UnhandledException += handler;
+            try
+            {
+                typeof(ReportObjectBase).GetMethod("GetScaleFactor", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.UnhandledException -= handler;
+            }
+
+            Assert.Empty(thrown);
+        }
+
         [Fact]
         public void ImageWhoseFooterHoldsAnnotationsStillDrawsItsBorder()
         {
