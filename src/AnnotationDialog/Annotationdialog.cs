@@ -457,7 +457,7 @@ namespace Imaging.Reports.AnnotationDialog
         }
 
         /// <summary>
-        /// Layout, 22 bytes: type byte (1 = line), R, G, B, float width, dash code byte (1..5, or 0
+        /// Layout, 25 bytes: type byte (1 = line), R, G, B, float width, dash code byte (1..5, or 0
         /// for an unrecognised style), then start X, Y and end X, Y as floats. LoadAnnotation reads
         /// the same order, so the two must change together.
         /// </summary>

@@ -174,7 +174,7 @@ namespace Imaging.Reports.Tests
             BinaryWriter block = new BinaryWriter(new MemoryStream());
             block.Write((short)1);
             block.Write((byte)0);
-            block.Write(22);
+            block.Write(25);
             block.Write(new byte[] { 1, 255, 0, 0 });
             block.Write(2f);
             block.Write((byte)1);
