@@ -15,13 +15,14 @@ namespace Imaging.Reports.AnnotationDialog
     {
         private readonly string _FileName;
         private readonly ImageCanvas _Canvas = new ImageCanvas();
-        // One panel per kind of annotation; measurements have none.
+        // One panel per kind of annotation, starting at the annotations' own widths; measurements
+        // have none.
         private readonly Dictionary<AnnotationType, IPropertiesControl> _Panels = new Dictionary<AnnotationType, IPropertiesControl>
         {
-            { AnnotationType.Line, new LineProperties() },
-            { AnnotationType.Arrow, new ArrowProperties() },
-            { AnnotationType.Ellipse, new EllipseProperties() },
-            { AnnotationType.Rectangle, new RectangleProperties() },
+            { AnnotationType.Line, new LineProperties { PenWidth = 2 } },
+            { AnnotationType.Arrow, new ArrowProperties { PenWidth = 2, HeadWidth = 10, HeadLength = 10 } },
+            { AnnotationType.Ellipse, new EllipseProperties { PenWidth = 2 } },
+            { AnnotationType.Rectangle, new RectangleProperties { PenWidth = 2 } },
             { AnnotationType.Label, new LabelProperties() }
         };
         private static readonly Dictionary<AnnotationTool, AnnotationType> _ToolTypes = new Dictionary<AnnotationTool, AnnotationType>
@@ -46,8 +47,8 @@ namespace Imaging.Reports.AnnotationDialog
             if (footer.GetDevData(VeltalorFooterTag.IMAGE_MEASUREMENTS_TAG, out data))
                 FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
 
-            // A new annotation takes the values of the drawing tool's panel, shown while it draws.
-            _Canvas.PropertiesCallback = () => ((IPropertiesControl)PropertiesHost.Content).GetAnnotationProperties();
+            // A new annotation takes the values of the drawing tool's own panel, shown or not.
+            _Canvas.PropertiesCallback = () => _Panels[_ToolTypes[_Canvas.DrawingTool]].GetAnnotationProperties();
             _Canvas.OnAnnotationSelected += ShowPanel;
             foreach (IPropertiesControl panel in _Panels.Values)
             {
