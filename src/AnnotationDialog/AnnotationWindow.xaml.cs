@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace Imaging.Reports.AnnotationDialog
@@ -46,6 +47,22 @@ namespace Imaging.Reports.AnnotationDialog
                 FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
             if (footer.GetDevData(VeltalorFooterTag.IMAGE_MEASUREMENTS_TAG, out data))
                 FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
+            // The stored calibration, the six floats of GetCalibrationFooterData (none stored reads
+            // as mode 0); a caliper of zeros, as a DPI-only block holds, keeps the starting caliper.
+            float[] calibration = new float[6];
+            if (footer.GetDevData(VeltalorFooterTag.IMAGE_CALIBRATION_TAG, out data))
+                Buffer.BlockCopy(data, 0, calibration, 0, 24);
+            float[] caliper = new float[4];
+            Array.Copy(calibration, 1, caliper, 0, 4);
+            if (Array.Exists(caliper, c => c != 0))
+                _Canvas.SetCalibrationCoordinates(caliper, calibration[5]);
+            // The mode codes in ImageCalibrationMode's order, which is the mode list's.
+            CalibrationMode.SelectedIndex = Array.IndexOf(new float[] { 0, -1, 1 }, calibration[0]);
+            // Attached after they show the stored values, so showing them changes nothing.
+            CalibrationDistanceValue.Value = _Canvas.CalibrationDistance;
+            DpiValue.Value = _Canvas.ImageDPI;
+            CalibrationDistanceValue.OnValueChanged += CalibrationDistance_OnValueChanged;
+            DpiValue.OnValueChanged += Dpi_OnValueChanged;
 
             // A new annotation takes the values of the drawing tool's own panel, shown or not.
             _Canvas.PropertiesCallback = () => _Panels[_ToolTypes[_Canvas.DrawingTool]].GetAnnotationProperties();
@@ -84,6 +101,28 @@ namespace Imaging.Reports.AnnotationDialog
             _Canvas.DrawingTool = (AnnotationTool)((FrameworkElement)e.OriginalSource).Tag;
             _Canvas.ClearSelection();
             ShowPanel(null);
+        }
+
+        // The caliper is shown and dragged while the mode is Distance.
+        private void CalibrationMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            _Canvas.Calibration = (ImageCalibrationMode)CalibrationMode.SelectedIndex;
+            _Canvas.EditingCalibration = _Canvas.Calibration == ImageCalibrationMode.Distance;
+        }
+
+        // The caliper's distance in mm gives the DPI, and a DPI gives the caliper's distance.
+        private void CalibrationDistance_OnValueChanged(object sender, double val)
+        {
+            _Canvas.CalibrationDistance = (float)val;
+            _Canvas.UpdateCalibrationDPI();
+            _Canvas.InvalidateVisual();
+        }
+
+        private void Dpi_OnValueChanged(object sender, double val)
+        {
+            _Canvas.ImageDPI = (int)val;
+            _Canvas.UpdateCalibrationDistance();
+            _Canvas.InvalidateVisual();
         }
 
         private void Delete_Click(object sender, RoutedEventArgs e)
