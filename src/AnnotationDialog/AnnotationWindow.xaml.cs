@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Windows.Controls;
 using System.Windows.Input;
 
 namespace Imaging.Reports.AnnotationDialog
@@ -15,13 +16,14 @@ namespace Imaging.Reports.AnnotationDialog
     {
         private readonly string _FileName;
         private readonly ImageCanvas _Canvas = new ImageCanvas();
-        // One panel per kind of annotation; measurements have none.
+        // One panel per kind of annotation, starting at the annotations' own widths; measurements
+        // have none.
         private readonly Dictionary<AnnotationType, IPropertiesControl> _Panels = new Dictionary<AnnotationType, IPropertiesControl>
         {
-            { AnnotationType.Line, new LineProperties() },
-            { AnnotationType.Arrow, new ArrowProperties() },
-            { AnnotationType.Ellipse, new EllipseProperties() },
-            { AnnotationType.Rectangle, new RectangleProperties() },
+            { AnnotationType.Line, new LineProperties { PenWidth = 2 } },
+            { AnnotationType.Arrow, new ArrowProperties { PenWidth = 2, HeadWidth = 10, HeadLength = 10 } },
+            { AnnotationType.Ellipse, new EllipseProperties { PenWidth = 2 } },
+            { AnnotationType.Rectangle, new RectangleProperties { PenWidth = 2 } },
             { AnnotationType.Label, new LabelProperties() }
         };
         private static readonly Dictionary<AnnotationTool, AnnotationType> _ToolTypes = new Dictionary<AnnotationTool, AnnotationType>
@@ -45,9 +47,25 @@ namespace Imaging.Reports.AnnotationDialog
                 FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
             if (footer.GetDevData(VeltalorFooterTag.IMAGE_MEASUREMENTS_TAG, out data))
                 FooterAnnotations.Read(data).ForEach(_Canvas.AddAnnotation);
+            // The stored calibration, the six floats of GetCalibrationFooterData (none stored reads
+            // as mode 0); a caliper of zeros, as a DPI-only block holds, keeps the starting caliper.
+            float[] calibration = new float[6];
+            if (footer.GetDevData(VeltalorFooterTag.IMAGE_CALIBRATION_TAG, out data))
+                Buffer.BlockCopy(data, 0, calibration, 0, 24);
+            float[] caliper = new float[4];
+            Array.Copy(calibration, 1, caliper, 0, 4);
+            if (Array.Exists(caliper, c => c != 0))
+                _Canvas.SetCalibrationCoordinates(caliper, calibration[5]);
+            // The mode codes in ImageCalibrationMode's order, which is the mode list's.
+            CalibrationMode.SelectedIndex = Array.IndexOf(new float[] { 0, -1, 1 }, calibration[0]);
+            // Attached after they show the stored values, so showing them changes nothing.
+            CalibrationDistanceValue.Value = _Canvas.CalibrationDistance;
+            DpiValue.Value = _Canvas.ImageDPI;
+            CalibrationDistanceValue.OnValueChanged += CalibrationDistance_OnValueChanged;
+            DpiValue.OnValueChanged += Dpi_OnValueChanged;
 
-            // A new annotation takes the values of the drawing tool's panel, shown while it draws.
-            _Canvas.PropertiesCallback = () => ((IPropertiesControl)PropertiesHost.Content).GetAnnotationProperties();
+            // A new annotation takes the values of the drawing tool's own panel, shown or not.
+            _Canvas.PropertiesCallback = () => _Panels[_ToolTypes[_Canvas.DrawingTool]].GetAnnotationProperties();
             _Canvas.OnAnnotationSelected += ShowPanel;
             foreach (IPropertiesControl panel in _Panels.Values)
             {
@@ -83,6 +101,28 @@ namespace Imaging.Reports.AnnotationDialog
             _Canvas.DrawingTool = (AnnotationTool)((FrameworkElement)e.OriginalSource).Tag;
             _Canvas.ClearSelection();
             ShowPanel(null);
+        }
+
+        // The caliper is shown and dragged while the mode is Distance.
+        private void CalibrationMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            _Canvas.Calibration = (ImageCalibrationMode)CalibrationMode.SelectedIndex;
+            _Canvas.EditingCalibration = _Canvas.Calibration == ImageCalibrationMode.Distance;
+        }
+
+        // The caliper's distance in mm gives the DPI, and a DPI gives the caliper's distance.
+        private void CalibrationDistance_OnValueChanged(object sender, double val)
+        {
+            _Canvas.CalibrationDistance = (float)val;
+            _Canvas.UpdateCalibrationDPI();
+            _Canvas.InvalidateVisual();
+        }
+
+        private void Dpi_OnValueChanged(object sender, double val)
+        {
+            _Canvas.ImageDPI = (int)val;
+            _Canvas.UpdateCalibrationDistance();
+            _Canvas.InvalidateVisual();
         }
 
         private void Delete_Click(object sender, RoutedEventArgs e)
