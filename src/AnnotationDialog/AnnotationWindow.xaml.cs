@@ -16,6 +16,8 @@ namespace Imaging.Reports.AnnotationDialog
     {
         private readonly string _FileName;
         private readonly ImageCanvas _Canvas = new ImageCanvas();
+        // The mode the window opened with; the canvas marks no change when only the mode changes.
+        private readonly ImageCalibrationMode _OpenedCalibration;
         // One panel per kind of annotation, starting at the annotations' own widths; measurements
         // have none.
         private readonly Dictionary<AnnotationType, IPropertiesControl> _Panels = new Dictionary<AnnotationType, IPropertiesControl>
@@ -58,6 +60,7 @@ namespace Imaging.Reports.AnnotationDialog
                 _Canvas.SetCalibrationCoordinates(caliper, calibration[5]);
             // The mode codes in ImageCalibrationMode's order, which is the mode list's.
             CalibrationMode.SelectedIndex = Array.IndexOf(new float[] { 0, -1, 1 }, calibration[0]);
+            _OpenedCalibration = _Canvas.Calibration;
             // Attached after they show the stored values, so showing them changes nothing.
             CalibrationDistanceValue.Value = _Canvas.CalibrationDistance;
             DpiValue.Value = _Canvas.ImageDPI;
@@ -135,7 +138,7 @@ namespace Imaging.Reports.AnnotationDialog
             MisarioImageFooterInfo footer = new MisarioImageFooterInfo(_FileName);
             footer.AddAnnotationTag(FooterAnnotations.Write(_Canvas.GetAnnotationsOnly()));
             footer.AddMeasurementsTag(FooterAnnotations.Write(_Canvas.GetMeasurementsOnly()));
-            if (_Canvas.CalibrationChanged)
+            if (_Canvas.CalibrationChanged || _Canvas.Calibration != _OpenedCalibration)
             {
                 byte[] calibration = new byte[24];
                 Buffer.BlockCopy(_Canvas.GetCalibrationFooterData(), 0, calibration, 0, 24);
