@@ -135,8 +135,8 @@ namespace Imaging.Reports.AnnotationDialog
             double bottom_magnify = (imageDestRect.Height / imageSrcrect.Height);
             Pen p = new Pen(new SolidColorBrush(Colors.Blue), 1 * _ScaleFactor);
 
-            Point start = new Point(_StartPoint.X * right_magnify, _StartPoint.Y * bottom_magnify);
-            Point end = new Point(_EndPoint.X * right_magnify, _EndPoint.Y * bottom_magnify);
+            Point start = new Point((_StartPoint.X - imageSrcrect.X) * right_magnify, (_StartPoint.Y - imageSrcrect.Y) * bottom_magnify);
+            Point end = new Point((_EndPoint.X - imageSrcrect.X) * right_magnify, (_EndPoint.Y - imageSrcrect.Y) * bottom_magnify);
 
             start.Offset(imageDestRect.X, imageDestRect.Y);
             end.Offset(imageDestRect.X, imageDestRect.Y);
