@@ -156,11 +156,11 @@ namespace Imaging.Reports.AnnotationDialog
         {
             if (Math.Abs(_BottomRight.X - _TopLeft.X) > Math.Abs(_BottomRight.Y - _TopLeft.Y))
             {
-                if (draggedHandle == AnnotationDragHandle.None || draggedHandle == AnnotationDragHandle.BottomRight || draggedHandle == AnnotationDragHandle.TopRight)
+                if (draggedHandle == AnnotationDragHandle.None || draggedHandle == AnnotationDragHandle.BottomRight || draggedHandle == AnnotationDragHandle.BottomLeft)
                 {
                     _BottomRight.Y = _TopLeft.Y + (_BottomRight.X - _TopLeft.X);
                 }
-                else if (draggedHandle == AnnotationDragHandle.TopLeft || draggedHandle == AnnotationDragHandle.BottomLeft)
+                else if (draggedHandle == AnnotationDragHandle.TopLeft || draggedHandle == AnnotationDragHandle.TopRight)
                 {
                     _TopLeft.Y = _BottomRight.Y - (_BottomRight.X - _TopLeft.X);
                 }

@@ -116,13 +116,13 @@ namespace Imaging.Reports.AnnotationDialog
         {
             if (Math.Abs(_BottomRight.X - _TopLeft.X) > Math.Abs(_BottomRight.Y - _TopLeft.Y))
             {
-                // None is treated like dragging the right side, so TopLeft stays fixed.
-                if (draggedHandle == AnnotationDragHandle.BottomRight || draggedHandle == AnnotationDragHandle.TopRight || draggedHandle == AnnotationDragHandle.None)
+                // None is treated like dragging the bottom side, so TopLeft stays fixed.
+                if (draggedHandle == AnnotationDragHandle.BottomRight || draggedHandle == AnnotationDragHandle.BottomLeft || draggedHandle == AnnotationDragHandle.None)
                 {
                     // Uses the signed X extent, so a box drawn leftwards also flips vertically.
                     _BottomRight.Y = _TopLeft.Y + (_BottomRight.X - _TopLeft.X);
                 }
-                else if (draggedHandle == AnnotationDragHandle.TopLeft || draggedHandle == AnnotationDragHandle.BottomLeft)
+                else if (draggedHandle == AnnotationDragHandle.TopLeft || draggedHandle == AnnotationDragHandle.TopRight)
                 {
                     _TopLeft.Y = _BottomRight.Y - (_BottomRight.X - _TopLeft.X);
                 }
