@@ -1317,8 +1317,8 @@ namespace Imaging.Reports.AnnotationDialog
                     if (m.NextLineDown == true)
                     {
                         // NextDownPos is stored in unscaled ceph coordinates, one text height
-                        // lower. The height is in screen units, which mixes the two scales.
-                        m.NextDownPos = new System.Drawing.PointF(m.RenderPos.X, m.RenderPos.Y + textSize.Height);
+                        // lower. The height is converted from screen units to ceph units.
+                        m.NextDownPos = new System.Drawing.PointF(m.RenderPos.X, m.RenderPos.Y + textSize.Height / (float)yScale);
                     }
                     else
                     {
