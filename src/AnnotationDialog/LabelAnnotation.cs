@@ -74,10 +74,10 @@ namespace Imaging.Reports.AnnotationDialog {
             }
         }
         /// <summary>
-        /// Setting Text does not move the caret. A caret left past the new length is not clamped
-        /// before HandleKeyInput or Draw use it.
+        /// Setting Text keeps the caret where it is, clamped to the new length so that
+        /// HandleKeyInput and Draw never see it past the end of the text.
         /// </summary>
-        public string Text { get { return _LabelText; } set { _LabelText = value; } }
+        public string Text { get { return _LabelText; } set { _LabelText = value; _CursorIndex = Math.Min(_CursorIndex, _LabelText.Length); } }
         #endregion
 
         #region Annotation methods
@@ -230,9 +230,9 @@ namespace Imaging.Reports.AnnotationDialog {
             double xRatio = (imageDestRect.Width / imageSrcRect.Width);    //Image render ratio
             double yRatio = (imageDestRect.Height / imageSrcRect.Height);  //Image render ratio
 
-            // The width is BottomRight minus TopLeft without normalizing, so inverted corners give
-            // a negative width, which the Math.Max below clamps to 1.
-            var imageRenderRect = new System.Drawing.RectangleF((float)_TopLeft.X, (float)_TopLeft.Y, (float)(_BottomRight.X - _TopLeft.X), (float)(_BottomRight.Y - _TopLeft.Y));
+            // The corners are normalized the same way as the WPF Rect constructor, so inverted
+            // corners give the same rectangle as on screen.
+            var imageRenderRect = new System.Drawing.RectangleF((float)Math.Min(_TopLeft.X, _BottomRight.X), (float)Math.Min(_TopLeft.Y, _BottomRight.Y), (float)Math.Abs(_BottomRight.X - _TopLeft.X), (float)Math.Abs(_BottomRight.Y - _TopLeft.Y));
             imageRenderRect.X = (float)(imageRenderRect.X * xRatio);
             imageRenderRect.Y = (float)(imageRenderRect.Y * yRatio);
             imageRenderRect.Width = Math.Max(1, (float)(imageRenderRect.Width * xRatio));      //apply ratio so the x axis is correct
