@@ -206,13 +206,16 @@ namespace Imaging.Reports.AnnotationDialog
             drawPoint2.X += imageDestRect.X;
             drawPoint2.Y += imageDestRect.Y;
 
-            // The width and height are passed as differences, so they are negative when the
-            // corners are reversed. Keeping TopLeft above and left of BottomRight keeps this
-            // output matching the WPF path.
+            // The corners are put in order first, so a rectangle drawn in any direction gives
+            // the same output as the WPF path.
+            float left = Math.Min(drawPoint1.X, drawPoint2.X);
+            float top = Math.Min(drawPoint1.Y, drawPoint2.Y);
+            float width = Math.Abs(drawPoint2.X - drawPoint1.X);
+            float height = Math.Abs(drawPoint2.Y - drawPoint1.Y);
             if (_Filled)
-                g.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(_StrokeColor.R, _StrokeColor.G, _StrokeColor.B)), drawPoint1.X, drawPoint1.Y, drawPoint2.X - drawPoint1.X, drawPoint2.Y - drawPoint1.Y);
+                g.FillRectangle(new SolidBrush(System.Drawing.Color.FromArgb(_StrokeColor.R, _StrokeColor.G, _StrokeColor.B)), left, top, width, height);
 
-            g.DrawRectangle(gdiPen, drawPoint1.X, drawPoint1.Y, drawPoint2.X - drawPoint1.X, drawPoint2.Y - drawPoint1.Y);
+            g.DrawRectangle(gdiPen, left, top, width, height);
         }
 
         #endregion
