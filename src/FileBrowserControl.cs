@@ -174,6 +174,7 @@ namespace Imaging.Reports
             // "b.txt". A path ending in a backslash gives "".
             string[] pathparts = path.Split(@"\".ToCharArray());
             _Name = pathparts[pathparts.Length - 1];
+            Text = _Name;
             // This is null when the shell lookup fails.
             _Icon = IconExtractor.GetFileIcon(path, IconSize.Small);
         }
@@ -187,7 +188,10 @@ namespace Imaging.Reports
         {
             e.DrawBackground();
             e.DrawText();
-            e.Graphics.DrawIcon(_Icon, new Rectangle(0, 0, _Icon.Width, _Icon.Height));
+            if (_Icon != null)
+            {
+                e.Graphics.DrawIcon(_Icon, new Rectangle(e.Bounds.X, e.Bounds.Y, _Icon.Width, _Icon.Height));
+            }
         }
     }
 
@@ -200,6 +204,8 @@ namespace Imaging.Reports
             public const uint SHGFI_SMALLICON = 0x00000001;
             [DllImport("shell32.dll")]
             public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbSizeFileInfo, uint uFlags);
+            [DllImport("user32.dll")]
+            public static extern bool DestroyIcon(IntPtr hIcon);
         }
 
         /// <summary>
@@ -239,7 +245,8 @@ namespace Imaging.Reports
 
                 // Any exception from the lookup or the handle conversion makes this method return
                 // null.
-                icon = Icon.FromHandle(shinfo.hIcon);
+                icon = (Icon)Icon.FromHandle(shinfo.hIcon).Clone();
+                Win32.DestroyIcon(shinfo.hIcon);
             }
             catch
             {
