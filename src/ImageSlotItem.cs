@@ -106,16 +106,16 @@ namespace Imaging.Reports
                 float aPropX = (float)mImage.Width / (float)mImage.Height;
                 Rectangle destRect = Rectangle.Empty;
 
-                if (aPropX <= 1f)
+                if (aPropX <= (float)rect.Width / (float)rect.Height)
                 {
-                    // taller than wide
+                    // taller than the area, in proportion
                     int recsWid = (int)(rect.Height * aPropX);
                     int offX = (rect.Width - recsWid) / 2;
                     destRect = new Rectangle(rect.Left + offX, rect.Top, recsWid, rect.Height);
                 }
                 else
                 {
-                    // wise than tall
+                    // wider than the area, in proportion
                     int recsHeight = (int)(rect.Width / aPropX);
                     int offY = (rect.Height - recsHeight) / 2;
                     destRect = new Rectangle(rect.Left, rect.Top + offY, rect.Width, recsHeight);
