@@ -30,7 +30,7 @@ namespace Imaging.Reports.ImageUtil.Magnify
         static Image mScreenPaintImage = null;
         /// <summary>
         /// Read only when RememberLastPoint is set. It is taken from the cursor when the type is
-        /// first used.
+        /// first used, then follows the lens centre as the lens moves.
         /// </summary>
         static Point mLastMagnifierPosition = Cursor.Position;
         private Configuration mConfiguration;
@@ -473,6 +473,7 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 if (newLocation.X > QuickZoomMainForm.displayRectangle.X + QuickZoomMainForm.displayRectangle.Width - this.Width / 2)
                     newLocation.X = QuickZoomMainForm.displayRectangle.X + QuickZoomMainForm.displayRectangle.Width - this.Width / 2;
                 Location = newLocation;
+                mLastMagnifierPosition = new Point(Location.X + Width / 2, Location.Y + Height / 2);
                 Console.WriteLine("Location: X:" + Location.X.ToString() + " Y:" + Location.Y.ToString() + " E.X: " + e.X.ToString() + " E.Y: " + e.Y.ToString());
             }
             base.OnMouseMove(e);
@@ -530,25 +531,10 @@ namespace Imaging.Reports.ImageUtil.Magnify
                     int heightContained = (int)(this.Height / mConfiguration.ZoomFactor);
                     int xOffset = Left - (widthContained / 2) + (Width / 2);
                     int yOffset = Top - (heightContained / 2) + (Height / 2);
-                    // A negative offset is wrapped by the capture width. One past the right edge
-                    // is shifted by the working area's X.
-                    if (xOffset < 0)
-                    {
-                        xOffset += mScreenImage.Width;
-                    }
-                    else if (xOffset > mScreenImage.Width)
-                    {
-                        xOffset -= ApplicationScreen.WorkingArea.X;
-                    }
-
-                    if (yOffset < 0)
-                    {
-                        yOffset += mScreenImage.Height;
-                    }
-                    else if (yOffset > mScreenImage.Height)
-                    {
-                        yOffset -= ApplicationScreen.WorkingArea.Y;
-                    }
+                    // The offset is in screen coordinates; the capture starts at the working
+                    // area's origin, so shift by it.
+                    xOffset -= ApplicationScreen.WorkingArea.X;
+                    yOffset -= ApplicationScreen.WorkingArea.Y;
 
 
                     // Fill the magnified area with the corresponding part of the image
