@@ -70,7 +70,7 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 // bring focus back to the app
                 _Singleton.Focus();
 
-                bool bIsSuspended = _Singleton.globalZoom.IsSuspended;
+                bool bIsSuspended = _Singleton.globalZoom != null && _Singleton.globalZoom.IsSuspended;
                 QuickZoomForm oldZoom = _Singleton.globalZoom;
                 // empty the zoom box to free the resources
                 if (_Singleton.globalZoom != null)
@@ -88,7 +88,10 @@ namespace Imaging.Reports.ImageUtil.Magnify
                 }
                 // Disposed only now: under Mono, disposing the old lens before the new one's modal
                 // loop fails.
-                oldZoom.Dispose();
+                if (oldZoom != null)
+                {
+                    oldZoom.Dispose();
+                }
             }
         }
 
