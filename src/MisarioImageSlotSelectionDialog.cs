@@ -547,8 +547,8 @@ namespace Imaging.Reports
                     if (_disableSlotsToSave == false || okToSave(i, j))
                     {
                         // Row 5, column 0 is slot "60". It becomes the preselected item on the
-                        // first paint.
-                        if ((i == 5 && j ==0) && _FirstTime )
+                        // first paint if nothing is selected yet.
+                        if ((i == 5 && j ==0) && _FirstTime && mSelectedItem == null)
                         {
                             ImageSlotItem kk = (ImageSlotItem)mImageObjects[mEverythingView[index]];
                             kk.Selected = true;
@@ -730,7 +730,7 @@ namespace Imaging.Reports
 
         /// <summary>
         /// Mirrors the geometry of each tab's paint handler and returns the slot under the point.
-        /// Returns null between cells or for an unknown tab.
+        /// Returns null between cells, on a hidden cell or for an unknown tab.
         /// </summary>
         private ImageSlotItem ClickedItem(Point clickLocation)
         {
@@ -751,7 +751,7 @@ namespace Imaging.Reports
                         for (int j = 0; j < c; j++)
                         {
                             Rectangle rect = new Rectangle(x, y, size, size);
-                            if (rect.Contains(clickLocation))
+                            if (rect.Contains(clickLocation) && (_disableSlotsToSave == false || okToSave(i, j)))
                             {
                                 return (ImageSlotItem)mImageObjects[mEverythingView[index]];
                             }
