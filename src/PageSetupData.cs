@@ -6,6 +6,7 @@ namespace Imaging.Reports
     using System.Drawing;
     using System.Runtime.InteropServices;
     using System.Xml;
+    using System.Globalization;
 
     /// <summary>
     /// Page layout for printed reports. Standard paper sizes are stored in inches, and hard margins
@@ -251,8 +252,8 @@ namespace Imaging.Reports
             // This must come before PaperWidth and PaperHeight, because their setters only store
             // values when the index is -1.
             copy.PaperSizeIndex = this.PaperSizeIndex;
-            copy.PaperWidth = this.PaperWidth;
-            copy.PaperHeight = this.PaperHeight;
+            copy._CustomDimX = this._CustomDimX;
+            copy._CustomDimY = this._CustomDimY;
             copy.MarginTop = this.MarginTop;
             copy.MarginBottom = this.MarginBottom;
             copy.MarginLeft = this.MarginLeft;
@@ -328,13 +329,13 @@ namespace Imaging.Reports
                         XmlAttribute customWidthAttrib = paperElem.Attributes["Width"];
                         if (customWidthAttrib != null) {
                             float width = 0;
-                            float.TryParse(customWidthAttrib.Value, out width);
+                            width = ParseFloat(customWidthAttrib.Value);
                             rptPageSetup.PaperWidth = width;
                         }
                         XmlAttribute customHeightAttrib = paperElem.Attributes["Height"];
                         if (customHeightAttrib != null) {
                             float height = 0;
-                            float.TryParse(customHeightAttrib.Value, out height);
+                            height = ParseFloat(customHeightAttrib.Value);
                             rptPageSetup.PaperHeight = height;
                         }
                     }
@@ -355,25 +356,25 @@ namespace Imaging.Reports
                 XmlAttribute topAttrib = marginElem.Attributes["Top"];
                 if (topAttrib != null) {
                     float top = 0;
-                    float.TryParse(topAttrib.Value, out top);
+                    top = ParseFloat(topAttrib.Value);
                     rptPageSetup.MarginTop = top;
                 }
                 XmlAttribute bottomAttrib = marginElem.Attributes["Bottom"];
                 if (bottomAttrib != null) {
                     float bottom = 0;
-                    float.TryParse(bottomAttrib.Value, out bottom);
+                    bottom = ParseFloat(bottomAttrib.Value);
                     rptPageSetup.MarginBottom = bottom;
                 }
                 XmlAttribute leftAttrib = marginElem.Attributes["Left"];
                 if (leftAttrib != null) {
                     float left = 0;
-                    float.TryParse(leftAttrib.Value, out left);
+                    left = ParseFloat(leftAttrib.Value);
                     rptPageSetup.MarginLeft = left;
                 }
                 XmlAttribute rightAttrib = marginElem.Attributes["Right"];
                 if (rightAttrib != null) {
                     float right = 0;
-                    float.TryParse(rightAttrib.Value, out right);
+                    right = ParseFloat(rightAttrib.Value);
                     rptPageSetup.MarginRight = right;
                 }
             }
@@ -399,6 +400,13 @@ namespace Imaging.Reports
             }
 
             return rptPageSetup;
+        }
+
+        private static float ParseFloat(string text) {
+            float value;
+            if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                float.TryParse(text, out value);
+            return value;
         }
 
         /// <summary>
@@ -428,13 +436,13 @@ namespace Imaging.Reports
                 paperElem.Attributes.Append(typeAttrib);
 
                 XmlAttribute widthAttrib = xmlDoc.CreateAttribute("Width");
-                // "N1" keeps one decimal place, so 8.274 is written as "8.3". Values read back can
+                // "F1" keeps one decimal place, so 8.274 is written as "8.3". Values read back can
                 // therefore differ from those saved by up to 0.05.
-                widthAttrib.Value = this._CustomDimX.ToString("N1");
+                widthAttrib.Value = this._CustomDimX.ToString("F1", CultureInfo.InvariantCulture);
                 paperElem.Attributes.Append(widthAttrib);
 
                 XmlAttribute heightAttrib = xmlDoc.CreateAttribute("Height");
-                heightAttrib.Value = this._CustomDimY.ToString("N1");
+                heightAttrib.Value = this._CustomDimY.ToString("F1", CultureInfo.InvariantCulture);
                 paperElem.Attributes.Append(heightAttrib);
             }
 
@@ -463,16 +471,16 @@ namespace Imaging.Reports
             element.AppendChild(marginElem);
             XmlAttribute marginAttrib = xmlDoc.CreateAttribute("Top");
             // Margins are rounded to one decimal in the same way.
-            marginAttrib.Value = this._MarginTop.ToString("N1");
+            marginAttrib.Value = this._MarginTop.ToString("F1", CultureInfo.InvariantCulture);
             marginElem.Attributes.Append(marginAttrib);
             marginAttrib = xmlDoc.CreateAttribute("Bottom");
-            marginAttrib.Value = this._MarginBottom.ToString("N1");
+            marginAttrib.Value = this._MarginBottom.ToString("F1", CultureInfo.InvariantCulture);
             marginElem.Attributes.Append(marginAttrib);
             marginAttrib = xmlDoc.CreateAttribute("Left");
-            marginAttrib.Value = this._MarginLeft.ToString("N1");
+            marginAttrib.Value = this._MarginLeft.ToString("F1", CultureInfo.InvariantCulture);
             marginElem.Attributes.Append(marginAttrib);
             marginAttrib = xmlDoc.CreateAttribute("Right");
-            marginAttrib.Value = this._MarginRight.ToString("N1");
+            marginAttrib.Value = this._MarginRight.ToString("F1", CultureInfo.InvariantCulture);
             marginElem.Attributes.Append(marginAttrib);
 
             // Save away custom attributes
