@@ -129,6 +129,9 @@ namespace Imaging.Reports.PrintDialog
         }
 
 
+        [DllImport("kernel32.dll")]
+        private static extern UIntPtr GlobalSize(IntPtr hMem);
+
         private bool DoesPrinterExist(string pname)
         {
             foreach (string strPrinter in PrinterSettings.InstalledPrinters)
@@ -256,9 +259,12 @@ namespace Imaging.Reports.PrintDialog
                                 // through SetHdevmode.
                                 IntPtr handleHDevmode = _PrinterSettings.GetHdevmode(_PrinterSettings.DefaultPageSettings);
                                 IntPtr pHDevmode = Win32.GlobalLock(handleHDevmode);
-                                for (int i = 0; i < bArr.Length; ++i)
+                                if ((ulong)bArr.Length <= GlobalSize(handleHDevmode).ToUInt64())
                                 {
-                                    Marshal.WriteByte(pHDevmode, i, bArr[i]);
+                                    for (int i = 0; i < bArr.Length; ++i)
+                                    {
+                                        Marshal.WriteByte(pHDevmode, i, bArr[i]);
+                                    }
                                 }
                                 Win32.GlobalUnlock(handleHDevmode);
 
@@ -501,9 +507,12 @@ namespace Imaging.Reports.PrintDialog
                         {
                             IntPtr handleToTxtCpy = Win32.GetDlgItem(this._PrintDialogHandle, 1154);
                             string copy = GetWindowTextRaw(handleToTxtCpy);
-                            // Int32.Parse throws on empty or non-numeric text, and the exception
-                            // would be raised inside the hook.
-                            this._PrintCopies = Int32.Parse(copy);
+                            // Empty or non-numeric text keeps the previous copy count.
+                            int parsedCopies;
+                            if (Int32.TryParse(copy, out parsedCopies))
+                            {
+                                this._PrintCopies = parsedCopies;
+                            }
 
                             IntPtr handleToIDC_COLLATE = Win32.GetDlgItem(this._PrintDialogHandle, 1041);
                             this._Collate = IsCheckBoxChecked(handleToIDC_COLLATE);
