@@ -464,7 +464,7 @@ namespace Imaging.Reports.PrintDialog
         /// shifts the buttons and embeds the control. Returning zero lets the default dialog
         /// procedure handle every message.
         /// </summary>
-        internal IntPtr PrintHookProcImpl(IntPtr hPrintDlgWnd, ushort msg, int wParam, int lParam)
+        internal IntPtr PrintHookProcImpl(IntPtr hPrintDlgWnd, uint msg, IntPtr wParam, IntPtr lParam)
         {
             switch (msg)
             {

@@ -18,7 +18,7 @@ namespace Imaging.Reports.PrintDialog
     /// <summary>
     /// Signature of the hook a native print dialog calls with each window message.
     /// </summary>
-    internal delegate IntPtr PrintHookProc(IntPtr hWnd, ushort msg, int wParam, int lParam);
+    internal delegate IntPtr PrintHookProc(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
     internal struct RECT
     {
