@@ -222,8 +222,8 @@ namespace Imaging.Reports
             }
             Application.DoEvents();
             // A new layout is imported without asking; an existing one only after the user answers
-            // Yes. An overwritten name gets a second Template element appended, the old one is not
-            // removed.
+            // Yes. An overwritten name has its old Template element removed before the new one is
+            // appended.
             if (!overwrite || MessageBox.Show("The layout " + layout + " already exists. Do you want to overwrite it?",
                "Overwrite existing layout?", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Yes)
             {
@@ -240,6 +240,16 @@ namespace Imaging.Reports
                XmlAttribute nameAttrib = templateDoc.CreateAttribute("Name");
                nameAttrib.Value = layout;
                n.Attributes.Append(nameAttrib);
+               if (overwrite)
+               {
+                  XmlNodeList olds = templateDoc.DocumentElement.SelectNodes("Template");
+                  for (int i = olds.Count - 1; i >= 0; i--)
+                  {
+                     XmlAttribute oldName = olds[i].Attributes["Name"];
+                     if (oldName != null && oldName.Value.ToLower() == layout.ToLower())
+                        templateDoc.DocumentElement.RemoveChild(olds[i]);
+                  }
+               }
                // If the template file did not exist, templateDoc was never loaded and has no
                // DocumentElement, so appending here throws.
                templateDoc.DocumentElement.AppendChild(n);
