@@ -168,13 +168,13 @@ namespace Imaging.Reports
                                     }
                                 }
 
-                                if ( thisImage != null )
+                                if ( thisImage != null && thisImage.MisarioImageType != null )
                                 {
                                     // The type entry is read, changed and assigned back, so the
                                     // setter runs and the change takes effect even if
                                     // RalraRixTypeEntry is a value type. This line needs
-                                    // thisImage.MisarioImageType to be non-null; the single-image
-                                    // and default branches do not check it.
+                                    // thisImage.MisarioImageType to be non-null, so images without
+                                    // a type entry are left as loaded.
                                     RalraRixTypeEntry imageType = thisImage.MisarioImageType;
                                     imageType.ImageType = selectedType;
                                     imageType.ImageView = selectedView;
@@ -632,7 +632,7 @@ namespace Imaging.Reports
                 // Starts at 200% and steps down by 1% until the page fits the free area, so the
                 // result is in hundredths and at most 2.0. The free area leaves out the scrollbar,
                 // the margin, 40 pixels, the toolbar and any docked panels. If nothing fits, the
-                // loop keeps going down into zero or negative widths.
+                // loop stops at the last step above zero.
                 float zoomMagnification = 2f;
                 int clientWidth = this.ClientRectangle.Width - SCROLLBAR_WIDTH - DispMargin;
                 int clientHeight = this.ClientRectangle.Height - 40 - toolStrip.Bottom;
@@ -649,7 +649,7 @@ namespace Imaging.Reports
                 // The fit test is measured against the free area, but the draw width is worked out
                 // from the full client width. For example, with a 1000 px client, a 20 px
                 // scrollbar and a 20 px margin, 1.5 gives (1000 - 20) * 1.5 - 40 = 1430.
-                while ( ( size.Width ) > clientWidth || ( size.Height ) > clientHeight )
+                while ( zoomMagnification > 0.01f && ( ( size.Width ) > clientWidth || ( size.Height ) > clientHeight ) )
                 {
                     zoomMagnification -= 0.01f;
                     width = (int)( ( this.ClientRectangle.Width - SCROLLBAR_WIDTH ) * zoomMagnification - DispMargin * 2 );
