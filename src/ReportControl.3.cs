@@ -174,6 +174,9 @@ namespace Imaging.Reports
                             }
                         }
 
+                        if (_SelectedObjects.Count == 1 && al.Contains(_SelectedObjects[0]) && _SelectedObjects[0].GetType() == typeof(ReportImage))
+                            _DraggingSelected = ((ReportImage)_SelectedObjects[0]).GetCephMeasurementIdAtPoint(new PointF(pageLoc.X + _SelectedObjects[0].X, pageLoc.Y + _SelectedObjects[0].Y)) != -1;
+
                         if (!_DraggingSelected)
                         {
                             // Only Control on its own counts as append. Control combined with
@@ -249,6 +252,7 @@ namespace Imaging.Reports
                             System.Drawing.PointF ptLoc = new PointF(pageLoc.X + _SelectedObjects[0].X, pageLoc.Y + _SelectedObjects[0].Y);
 
                             _DraggedMeasurementID = ((ReportImage)_SelectedObjects[0]).GetCephMeasurementIdAtPoint(ptLoc);
+                            _DraggingSelected = false;
 
                             _DragPoint = new System.Drawing.Point(e.Location.X, e.Location.Y);
                         }
