@@ -273,13 +273,10 @@ namespace Imaging.Reports
 							mOffsetBase = cluster.GetImageOffset();
 						}
 
-						cluster.SetImageOffset(mOffsetBase.X + deltaX,
-							mOffsetBase.Y + deltaY);
-
 						float deltaXPercent = deltaX / (cluster.DPI * dispScale);
 						float deltaYPercent = deltaY / (cluster.DPI * dispScale);
 
-						cluster.SetImageOffset(deltaXPercent, deltaYPercent);
+						cluster.SetImageOffset(mOffsetBase.X + deltaXPercent, mOffsetBase.Y + deltaYPercent);
 					}
 
 					Invalidate();
