@@ -42,6 +42,7 @@ namespace Imaging.Reports
         {
             Bitmap bitmap = CreateBitmapFromPage(pageIndex, dpi);
             RasterImage rimage = RasterImageConverter.ConvertFromImage(bitmap, ConvertFromImageOptions.None);
+            bitmap.Dispose();
             if (!useColor)
             {
                 // The 8 converts the image to 8 bits per pixel grayscale. When useColor is true
@@ -58,6 +59,7 @@ namespace Imaging.Reports
         {
             Bitmap bitmap = CreateBitmapFromPage(pageIndex, dpi);
             RasterImage rimage = RasterImageConverter.ConvertFromImage(bitmap, ConvertFromImageOptions.None);
+            bitmap.Dispose();
             return rimage;
         }
 
