@@ -118,8 +118,8 @@ namespace Imaging.Reports
                     SaveTemplateAs(saveOnScreen2DLayout);
                     return;
                 }
-                // Any failure while writing the file or the INI entries is dropped here. In that
-                // case TemplateChanged stays true and the on-screen layout is not written.
+                // Any failure while writing the file or the INI entries is shown to the user. In
+                // that case TemplateChanged stays true and the on-screen layout is not written.
                 try
                 {
                     // Save as XML file
@@ -213,8 +213,9 @@ namespace Imaging.Reports
                         SaveMisarioOnScreenLayout();
 
                 }
-                catch (Exception)
+                catch (Exception excp)
                 {
+                    MessageBox.Show("Error while saving layout " + _CurrentReportName + ": " + excp.Message, "Save Layout", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
 
             }
