@@ -51,7 +51,7 @@ namespace Imaging.Reports
                 // create a temporary memory stream to serialize to xml
                 MemoryStream templateMemStream = new MemoryStream();
                 templateDocument.Save( templateMemStream );
-                byte[] templateXMLBuffer = templateMemStream.GetBuffer();
+                byte[] templateXMLBuffer = templateMemStream.ToArray();
                 byte[] templateXMLSize = BitConverter.GetBytes(templateXMLBuffer.Length);
                 templateMemStream.Close();
                 Stream templateFile = new FileStream( exportFileName, FileMode.Create );
@@ -121,17 +121,17 @@ namespace Imaging.Reports
                 }
 
                 compFile = new System.IO.Compression.DeflateStream(
-                    new FileStream(importFileName, FileMode.Open),
+                    new FileStream(importFileName, FileMode.Open, FileAccess.Read),
                     System.IO.Compression.CompressionMode.Decompress);
 
                 // read the length of the xml document
                 byte[] xmlDocLengthBuffer = new byte[4];
-                compFile.Read(xmlDocLengthBuffer, 0, 4);
+                ReadFully(compFile, xmlDocLengthBuffer, 4);
                 int xmlDocLength = BitConverter.ToInt32(xmlDocLengthBuffer, 0);
 
                 // load up the main xmldocument
                 byte[] buffer = new byte[xmlDocLength];
-                compFile.Read(buffer, 0, xmlDocLength);
+                ReadFully(compFile, buffer, xmlDocLength);
                 MemoryStream msDocOut = new MemoryStream(buffer);
 
                 XmlDocument templateDocument = new XmlDocument();
@@ -162,21 +162,21 @@ namespace Imaging.Reports
                     while (compFile.ReadByte() != -1)
                     {
                         byte[] iSize = new byte[4];
-                        compFile.Read(iSize, 0, 4);
+                        ReadFully(compFile, iSize, 4);
                         int filenameBufferSize = BitConverter.ToInt32(iSize, 0);
                         byte[] filenameBuffer = new byte[filenameBufferSize];
-                        compFile.Read(filenameBuffer, 0, filenameBufferSize);
+                        ReadFully(compFile, filenameBuffer, filenameBufferSize);
                         ASCIIEncoding encoding = new ASCIIEncoding();
                         String sOldFileName = Path.GetFileName(encoding.GetString(filenameBuffer));
                         String sNewFileName = Path.GetTempPath() + "\\" + sOldFileName;
 
                         // export the file data
                         FileStream file = new FileStream(sNewFileName, FileMode.Create);
-                        compFile.Read(iSize, 0, 4);
+                        ReadFully(compFile, iSize, 4);
 
                         int fileBufferSize = BitConverter.ToInt32(iSize, 0);
                         byte[] fileBuffer = new byte[fileBufferSize];
-                        compFile.Read(fileBuffer, 0, fileBufferSize);
+                        ReadFully(compFile, fileBuffer, fileBufferSize);
                         file.Write(fileBuffer, 0, fileBufferSize);
                         file.Close();
                     }
@@ -236,6 +236,20 @@ namespace Imaging.Reports
                 }
 
                 MessageBox.Show( "Error reading report. The file may be corrupted." );
+            }
+        }
+
+        private static void ReadFully(Stream stream, byte[] buffer, int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int read = stream.Read(buffer, offset, count - offset);
+                if (read <= 0)
+                {
+                    throw new EndOfStreamException();
+                }
+                offset += read;
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -154,6 +155,42 @@ namespace Imaging.Reports.Tests
             Assert.IsNotType<SaveTemplateDialog>(message);
             Assert.Equal(DialogResult.None, afterSave);
             Assert.False(File.Exists(SaveTemplateDialog.GetTemplatesFilePath()));
+        }
+
+        /// <summary>
+        /// File > Export Report, then File > Import Report of that file into another report.
+        /// </summary>
+        [Fact]
+        public void ExportedReportImportsBackWithItsPages()
+        {
+            string file = Path.Combine(_Dir, "summary.rpt");
+            Call(Report(new ReportObjectBase[] { new ReportLabel("Upper arch") }, new ReportObjectBase[0]), "ExportReportToFile", file);
+            // The file starts with the length of the report's XML and then that XML, with nothing
+            // after the document that would make a stricter XML parser refuse it.
+            using (BinaryReader reader = new BinaryReader(new DeflateStream(File.OpenRead(file), CompressionMode.Decompress)))
+                Assert.DoesNotContain((byte)0, reader.ReadBytes(reader.ReadInt32()));
+
+            ReportControl ctrl = Report();
+            Form message = null;
+            Timer timer = new Timer();
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                message = Application.OpenForms[Application.OpenForms.Count - 1];
+                message.Close();
+            };
+            timer.Start();
+            Call(ctrl, "ImportReportFromFile", file);
+            timer.Dispose();
+
+            Assert.Null(message);
+            Assert.Equal(2, ctrl.GetPageList().Count);
+            Assert.Single(ctrl.GetPageList()[0].GetLabelObjects());
+        }
+
+        private static void Call(ReportControl ctrl, string method, string file)
+        {
+            typeof(ReportControl).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctrl, new object[] { file });
         }
 
         [Fact]
