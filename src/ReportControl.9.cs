@@ -173,6 +173,7 @@ namespace Imaging.Reports
 				this.mnuFormatHorizSpacing.Enabled = true;
 				this.mnuFormatVertSpacing.Enabled = true;
 				this.mnuFormatOrder.Enabled = true;
+				this.mnuFormatSnap.Enabled = true;
 
                 // Centring uses the first object's page size, so it is only enabled when all
                 // selected objects sit on the same page.
