@@ -313,8 +313,8 @@ namespace Imaging.Reports
 
 
             // One factor is used for both axes, so slots keep their proportions. For example, an
-            // image box 1000 units wide fitted to 10 inches gives 0.01, and a slot at x=200 lands
-            // 2 inches right of useRect.X.
+            // image box 1000 units wide fitted to 10 inches gives 0.01, and a slot 200 units right
+            // of the leftmost slot lands 2 inches right of useRect.X.
             float divWidthHgt = useRect.Width / imagesPosRes.Width;
 
             foreach (LoadLayoutImageInfo layoutImage in tmpImageList)
@@ -336,10 +336,10 @@ namespace Imaging.Reports
 
                 newImg.SetImageType(layoutImage.Image);
                 newImg.ShowBorder = false;
-                newImg.X = layoutImage.X * divWidthHgt + useRect.X;
+                newImg.X = (layoutImage.X - imagesPosRes.X) * divWidthHgt + useRect.X;
                 // Y uses the width-derived factor too. This matches because useRect has the same
                 // aspect ratio as imagesPosRes.
-                newImg.Y = layoutImage.Y * divWidthHgt + useRect.Y;
+                newImg.Y = (layoutImage.Y - imagesPosRes.Y) * divWidthHgt + useRect.Y;
                 newImg.Width = layoutImage.W * divWidthHgt;
                 newImg.Height = layoutImage.H * divWidthHgt;
                 newImg.Locked = true;

@@ -208,6 +208,14 @@ namespace Imaging.Reports.Tests
 
             Assert.Equal("Pano Check", name);
             Assert.Equal(data, fileMap[name]);
+
+            // A layout whose only slot starts away from the origin is centred on the page.
+            ReportControl ctrl = Report();
+            typeof(ReportControl).GetMethod("LoadOldLayout", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string), typeof(string), typeof(string) }, null)
+                .Invoke(ctrl, new object[] { "Pano Check,1,(1,2,50,40,100,80)", "", "Pano Check" });
+            ReportPage page = ctrl.GetPageList().Single();
+            ReportImage image = page.GetImageObjects().Single();
+            Assert.Equal(image.X, page.PageWidth - image.X - image.Width, 3);
         }
     }
 }
