@@ -176,6 +176,13 @@ namespace Imaging.Reports
                 ctrl.DisposeControl();
                 ctrl = null;
             }
+            if (notifyReports != null)
+            {
+                notifyReports.Visible = false;
+                notifyReports.Dispose();
+                notifyReports = null;
+            }
+            base.Dispose();
         }
 
         /// <summary>
@@ -414,7 +421,10 @@ namespace Imaging.Reports
                 Hide();
 
                 // Notify user
-                notifyReports.ShowBalloonTip(2000, "", "Contoso Reports has been minimized. Click this icon to restore the report window.", ToolTipIcon.Info);
+                if (notifyReports != null)
+                {
+                    notifyReports.ShowBalloonTip(2000, "", "Contoso Reports has been minimized. Click this icon to restore the report window.", ToolTipIcon.Info);
+                }
 
                 e.Cancel = true;
             }
@@ -649,11 +659,7 @@ namespace Imaging.Reports
             VeltalorPatientInfoStrings.Get().TP = timepoint;
             ctrl.LoadTemplate(templateName, true);
 
-            CustomPrintDialog cpd = new CustomPrintDialog(CustomDialogType.NoCustomization);
-            if (cpd.ShowDialog(this.Handle) == DialogResult.OK)
-            {
-                ctrl.PrintReport(cpd.PrinterSettings);
-            }
+            IsPrintPreview = true;
         }
 
         public void LoadPageLayout(PrintImageInfo printInfo, bool loadInEditor)
@@ -1085,7 +1091,7 @@ namespace Imaging.Reports
                     // 1-to-1 setting is changed only when the tracing is printed.
                     foreach (ReportImage i in imagelist)
                     {
-                        if (i.ID.Equals(cephList[0].LinkedImageGuid))
+                        if (cephList.Length > 0 && i.ID.Equals(cephList[0].LinkedImageGuid))
                         {
                             i.Visible = cpd.PrintTracing;
                             if (cpd.PrintTracing)
@@ -1291,7 +1297,10 @@ namespace Imaging.Reports
             IEnumerable<ReportObjectBase> ledgerList = ctrl.GetPageList()[0].GetObjectsOfType(typeof(ReportTxSimLedger));
             foreach (ReportTxSimLedger ledger in ledgerList)
             {
-                ledger.LoadTxSimInfo(defImage.LoadedImagePath, showOPs);
+                if (defImage != null)
+                {
+                    ledger.LoadTxSimInfo(defImage.LoadedImagePath, showOPs);
+                }
             }
 
             ctrl.TemplateChanged = false;
@@ -1300,7 +1309,10 @@ namespace Imaging.Reports
             if (printPreview)
             {
                 IsPrintPreview = true;
-                defImage.Draw11 = make1to1;
+                if (defImage != null)
+                {
+                    defImage.Draw11 = make1to1;
+                }
             }
             else
             {
@@ -1311,7 +1323,10 @@ namespace Imaging.Reports
                 if (cpd.ShowDialog(this.Handle) == DialogResult.OK)
                 {
                     IsPrintPreview = cpd.PrintPreview;
-                    defImage.Draw11 = cpd.PrintOneToOne;
+                    if (defImage != null)
+                    {
+                        defImage.Draw11 = cpd.PrintOneToOne;
+                    }
                     if (!cpd.PrintPreview)
                     {
                         ctrl.PrintReport(cpd.PrinterSettings);
