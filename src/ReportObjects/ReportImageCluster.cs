@@ -759,7 +759,7 @@ namespace Imaging.Reports.ReportObjects
             }
 
             startIndex = mFirstRenderedSliceIndex + 1;
-            endIndex = mFirstRenderedSliceIndex + mDisplayedImageCount - 1;
+            endIndex = mFirstRenderedSliceIndex + mDisplayedImageCount;
 
             List<int> highlights = new List<int>();
             List<ReportImageClusterItem> images = this.ImageList;
@@ -1125,6 +1125,8 @@ namespace Imaging.Reports.ReportObjects
                                         rc.Run(ltImg);
 
                                         bmp = (Bitmap)Leadtools.Drawing.RasterImageConverter.ConvertToImage(resized, ConvertToImageOptions.None);
+                                        resized.Dispose();
+                                        ltImg.Dispose();
                                     }
 
                                     if (bmp != null && g != null) {
@@ -1133,6 +1135,8 @@ namespace Imaging.Reports.ReportObjects
                                         else
                                             g.DrawImage((Image)bmp, destImageRect, 0, 0, bmp.Width, bmp.Height, GraphicsUnit.Pixel, mEnhanceSettings.Attributes);
                                     }
+                                    if (toPrinter && ltImg != null && bmp != null)
+                                        bmp.Dispose();
 
                                     lastIndex = curIndex;
                                     // The number and the notes are placed within the visible part
@@ -1512,6 +1516,9 @@ namespace Imaging.Reports.ReportObjects
         /// </summary>
         private void SplitCluster(bool includeAllImages) {
             List<ReportImageClusterItem> imageList = ImageList;
+
+            if (mDisplayedImageCount <= 0)
+                return;
 
             // Set first, so the Split menu item is disabled from now on even if the split stops
             // early.
