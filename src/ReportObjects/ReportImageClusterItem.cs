@@ -75,6 +75,8 @@ namespace Imaging.Reports.ReportObjects
                         sharpcommand.Run(img);
                     }
                     System.Drawing.Image returnimg = Leadtools.Drawing.RasterImageConverter.ConvertToImage(img, Leadtools.Drawing.ConvertToImageOptions.None);
+                    img.Dispose();
+                    codecs.Dispose();
                     return returnimg;
                 }
                 else
@@ -103,6 +105,8 @@ namespace Imaging.Reports.ReportObjects
                     sharpcommand.Run(img);
                 }
                 System.Drawing.Image returnimg = Leadtools.Drawing.RasterImageConverter.ConvertToImage(img, Leadtools.Drawing.ConvertToImageOptions.None);
+                img.Dispose();
+                codecs.Dispose();
                 return returnimg;
             }
             else
@@ -159,6 +163,7 @@ namespace Imaging.Reports.ReportObjects
                 sharpcommand.Threshold = 30;
                 sharpcommand.Run(ltimg);
                 mSharpenedImage = Leadtools.Drawing.RasterImageConverter.ConvertToImage(ltimg, Leadtools.Drawing.ConvertToImageOptions.None);
+                ltimg.Dispose();
             }
         }
         /// <summary>
