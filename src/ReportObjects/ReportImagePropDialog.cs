@@ -139,6 +139,7 @@ namespace Imaging.Reports.ReportObjects
 					this.comboDesignatedTp.Top = this.combo3DImage.Top;
 
 					// Add list of standard timepoints
+					this.comboDesignatedTp.Items.Clear();
 					this.comboDesignatedTp.Items.Add("Current");
 					this.comboDesignatedTp.Items.Add("First");
 					this.comboDesignatedTp.Items.Add("Last");
