@@ -15,7 +15,7 @@ namespace Imaging.Reports.ReportObjects
 		/// <summary>
 		/// Change handlers write to the target only while this is true. UpdateProps clears it
 		/// before loading the controls so that setting them does not write the same values back or
-		/// mark the report dirty. Only OnShown sets it.
+		/// mark the report dirty, then restores the earlier value. OnShown sets it.
 		/// </summary>
 		private bool _DialogShown;
 
@@ -55,6 +55,7 @@ namespace Imaging.Reports.ReportObjects
 			{
 				// This must come before any control is assigned below, because each assignment can
 				// raise that control's change handler.
+				bool wasShown = _DialogShown;
 				_DialogShown = false;
 
 				this.ShowSliceRuler = _TargetImage.SliceMarks.ShowRuler;
@@ -84,6 +85,7 @@ namespace Imaging.Reports.ReportObjects
 						(int)_TargetImage.SliceMarks.SliceGroups[0].StartY);
 
 				}
+				_DialogShown = wasShown;
 			}
 		}
 
