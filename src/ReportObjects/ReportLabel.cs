@@ -346,7 +346,10 @@ namespace Imaging.Reports.ReportObjects
             {
                Rectangle backRect = new Rectangle((int)(DPI.X * X), (int)(DPI.Y * Y), (int)(DPI.X * _Width), (int)(DPI.Y * _Height));
 
-               g.FillRectangle(new SolidBrush(_BackgroundColor), backRect);
+               using (SolidBrush backBrush = new SolidBrush(_BackgroundColor))
+               {
+                  g.FillRectangle(backBrush, backRect);
+               }
             }
 
             // Scales the font from screen DPI to the target device so printed text keeps the
@@ -369,14 +372,19 @@ namespace Imaging.Reports.ReportObjects
                _Height = textSize.Height * 1.2f / DPI.Y;
             }
 
-            g.DrawString(_ParsedText, newFont, new SolidBrush(_Color), new Rectangle((int)(DPI.X * X), (int)(DPI.Y * Y), (int)(DPI.X * _Width), (int)(DPI.Y * _Height)), sf);
+            using (SolidBrush textBrush = new SolidBrush(_Color))
+            {
+               g.DrawString(_ParsedText, newFont, textBrush, new Rectangle((int)(DPI.X * X), (int)(DPI.Y * Y), (int)(DPI.X * _Width), (int)(DPI.Y * _Height)), sf);
+            }
+            sf.Dispose();
+            newFont.Dispose();
             
             if (ShowBorder)
             {
                // Border thickness is stored in millimetres. Multiplying by 0.03937 gives inches,
                // and multiplying by DPI gives pixels. Example: 1 mm at 300 DPI is about 11.8
                // pixels.
-               Pen pBorder = new Pen(new SolidBrush(_BorderColor), _BorderThickness * 0.03937f * DPI.X);
+               Pen pBorder = new Pen(_BorderColor, _BorderThickness * 0.03937f * DPI.X);
                // The rectangle is pushed out by one pen width on every side so the border sits
                // around the text area instead of over it. The vertical offset is also scaled by
                // DPI.X, not DPI.Y.
@@ -384,6 +392,7 @@ namespace Imaging.Reports.ReportObjects
                   (int)((DPI.Y * Y) - ((_BorderThickness * 0.03937f * DPI.X))),
                (int)((DPI.X * _Width) + ((_BorderThickness * 0.03937f * DPI.X) * 2)),
                (int)((DPI.Y * _Height) + ((_BorderThickness * 0.03937f * DPI.X) * 2))));
+               pBorder.Dispose();
             }
 
             // The green link line to the linked image is drawn only on screen and only while the
