@@ -257,9 +257,14 @@ namespace Imaging.Reports.ReportObjects
         /// <returns></returns>
         public override ReportObjectBase MakeCopy()
         {
-            // Only the shape type is passed on; the other fields of the copy keep their
-            // constructor values.
-            return new ReportShape(_ShapeType);
+            // The shape type, arrow head settings and parent page are passed on; the other
+            // fields of the copy keep their constructor values.
+            ReportShape copy = new ReportShape(_ShapeType);
+            copy._HeadWidth = _HeadWidth;
+            copy._HeadLength = _HeadLength;
+            copy._FilledHead = _FilledHead;
+            copy._ParentPage = _ParentPage;
+            return copy;
         }
 
         public override void Draw(System.Drawing.Graphics g, Point DPI, bool toPrinter)
