@@ -97,6 +97,16 @@ namespace Imaging.Reports.ReportObjects
         public override ReportObjectBase MakeCopy()
             {
             ReportTxSimLedger copy = new ReportTxSimLedger();
+            copy._CephWrap = _CephWrap;
+            copy._TxArnettData = _TxArnettData;
+            copy._ShowOPs = _ShowOPs;
+            copy._ImageNotes = _ImageNotes;
+            copy._FillBackground = _FillBackground;
+            copy._BackgroundColor = _BackgroundColor;
+            copy._LedgerLineWidth = _LedgerLineWidth;
+            copy._LedgerLineColor = _LedgerLineColor;
+            copy._LedgerFont = _LedgerFont;
+            copy._LedgerColor = _LedgerColor;
 
             return copy;
             }
@@ -457,8 +467,9 @@ namespace Imaging.Reports.ReportObjects
                     // Each comma-separated token is compared whole and without regard to case.
                     // Unrecognised tokens are ignored, leaving Regular.
                     String[] styleParts = attStyle.Value.Split(",".ToCharArray());
-                    foreach (String s in styleParts)
+                    foreach (String part in styleParts)
                         {
+                        String s = part.Trim();
                         if (s.ToLower() == "bold")
                             fstyle |= FontStyle.Bold;
 
