@@ -1,4 +1,5 @@
 using System.Xml;
+using System.Globalization;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 namespace Imaging.Reports.ReportObjects
@@ -236,9 +237,9 @@ namespace Imaging.Reports.ReportObjects
             fontElem.Attributes.Append(fontNameAttr);
 
             XmlAttribute fontSizeAttr = xmlDoc.CreateAttribute("Size");
-            // Size and LineWidth are written with the current culture, so a comma decimal mark may
-            // not parse on a machine using a point.
-            fontSizeAttr.Value = mNumberFont.Size.ToString();
+            // Size and LineWidth are written with the invariant culture, so they parse on any
+            // machine.
+            fontSizeAttr.Value = mNumberFont.Size.ToString(CultureInfo.InvariantCulture);
             fontElem.Attributes.Append(fontSizeAttr);
 
             XmlAttribute styleAttr = xmlDoc.CreateAttribute("FontStyle");
@@ -268,7 +269,7 @@ namespace Imaging.Reports.ReportObjects
             rulerSettingsElem.AppendChild(fontElem);
 
             XmlAttribute lineWidthAttr = xmlDoc.CreateAttribute("LineWidth");
-            lineWidthAttr.Value = mLineWidth.ToString();
+            lineWidthAttr.Value = mLineWidth.ToString(CultureInfo.InvariantCulture);
             rulerSettingsElem.Attributes.Append(lineWidthAttr);
 
             return rulerSettingsElem;
@@ -392,7 +393,8 @@ namespace Imaging.Reports.ReportObjects
                 if (fontSizeAttr != null)
                 {
                     // A malformed size sets fontSize to 0.
-                    float.TryParse(fontSizeAttr.Value, out fontSize);
+                    if (!float.TryParse(fontSizeAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out fontSize))
+                        float.TryParse(fontSizeAttr.Value, out fontSize);
                 }
 
                 XmlAttribute fontStyleAttr = fontElem.Attributes["FontStyle"];
@@ -424,7 +426,8 @@ namespace Imaging.Reports.ReportObjects
             XmlAttribute lineWidthAttr = settingsElem.Attributes["LineWidth"];
             if (lineWidthAttr != null)
             {
-                float.TryParse(lineWidthAttr.Value, out mLineWidth);
+                if (!float.TryParse(lineWidthAttr.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out mLineWidth))
+                    float.TryParse(lineWidthAttr.Value, out mLineWidth);
             }
         }
 
@@ -657,10 +660,10 @@ namespace Imaging.Reports.ReportObjects
             int tick = 0;
             int numVal = settings.Start;
             SolidBrush nb = new SolidBrush(settings.NumberColor);
-            // DPI / screenDPI is integer division, so the scale factor is truncated; for example
-            // 300/96 gives 3 and 72/96 gives 0.
+            // The scale factor DPI / screenDPI is computed in floating point; for example
+            // 300/96 gives 3.125 and 72/96 gives 0.75.
             Font numberFont = FontFactory.CreateFont(settings.NumberFont.Name,
-                settings.NumberFont.SizeInPoints * (DPI / screenDPI),
+                settings.NumberFont.SizeInPoints * ((float)DPI / screenDPI),
                 settings.NumberFont.Style);
 
             // Second pass walks from the start again at LargeTick spacing, drawing long ticks and
