@@ -757,15 +757,15 @@ namespace Imaging.Reports
                         {
                             _CachedInfo.Add("patientphone2", phone.Number);
                         }
-                        if (phone.Type == "FAX")
+                        if (phone.Type == "FAX" && _CachedInfo.ContainsKey("patientfax") == false)
                         {
                             _CachedInfo.Add("patientfax", phone.Number);
                         }
-                        if (phone.Type == "P")
+                        if (phone.Type == "P" && _CachedInfo.ContainsKey("patientpager") == false)
                         {
                             _CachedInfo.Add("patientpager", phone.Number);
                         }
-                        if (phone.Type == "C")
+                        if (phone.Type == "C" && _CachedInfo.ContainsKey("patientcell") == false)
                         {
                             _CachedInfo.Add("patientcell", phone.Number);
                         }
@@ -824,9 +824,8 @@ namespace Imaging.Reports
                 }
 
                 _CachedInfo.Add("ageinyears", years.ToString());
-                // Holds only the months past the last full year (0 to 11), not a total, because
-                // years are not added in.
-                _CachedInfo.Add("ageinmonths", months.ToString());
+                // Holds the total months since birth, with whole years added in.
+                _CachedInfo.Add("ageinmonths", (months + years * 12).ToString());
                 
                 int modMonths = months % 12;
                 _CachedInfo.Add("agemodmonths", modMonths.ToString());

@@ -78,6 +78,11 @@ namespace Imaging.Reports.Tests
 
             // The doctor has no numbered phones, so the plain phone field is shown.
             Assert.Equal("Jane Doe, TP0: 9y 9m, Dr. Ann Smith 555-0200, 555-0100 555-0101, Not Available", label.ParsedText);
+
+            // The age today in months counts the whole years too.
+            label.Text = "{ageinyears} {agemodmonths} {ageinmonths}";
+            int[] age = label.ParsedText.Split(' ').Select(int.Parse).ToArray();
+            Assert.Equal(age[0] * 12 + age[1], age[2]);
         }
 
         [Fact]
