@@ -66,13 +66,13 @@ namespace Imaging.Reports
         }
 
         /// <summary>
-        /// Only the file is written; the cached copy is not updated, so later cached reads still
-        /// return the old value until read with useCached false.
+        /// Writes the file and drops the cached copy, so the next read loads the new value.
         /// </summary>
         public static void SetIniString(string section, string key, string value)
         {
             IniClass iniClass = new IniClass("Misario.ini");
             iniClass.IniWriteValue(section, key, value, false);
+            _CachedSettings.Remove(section + "@" + key);
         }
 
         /// <summary>

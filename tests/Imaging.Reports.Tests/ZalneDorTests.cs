@@ -42,12 +42,12 @@ namespace Imaging.Reports.Tests
         }
 
         [Fact]
-        public void WrittenValueReachesOnlyUncachedReads()
+        public void WrittenValueReachesLaterReads()
         {
             Assert.Equal("Letter", ZalneDor.GetIniString("Print", "Size"));
             ZalneDor.SetIniString("Print", "Size", "A4");
 
-            Assert.Equal("Letter", ZalneDor.GetIniString("Print", "Size"));
+            Assert.Equal("A4", ZalneDor.GetIniString("Print", "Size"));
             Assert.Equal("A4", ZalneDor.GetIniString("Print", "Size", false));
             Assert.Equal("A4", ZalneDor.GetIniString("Print", "Size"));
             Assert.Contains("Size=A4", File.ReadAllText("Misario.ini"));
