@@ -380,10 +380,10 @@ namespace Imaging.Reports.ReportObjects
                 {
                     // Fonts are scaled from screen DPI to the target DPI, so printed text keeps
                     // the size it has on screen.
-                    Font drawFont = FontFactory.CreateFont(_Font.FontFamily, _Font.SizeInPoints * (DPI.X / _ScreenDPI), _Font.Style);
+                    Font drawFont = FontFactory.CreateFont(_Font.FontFamily, _Font.SizeInPoints * ((float)DPI.X / _ScreenDPI), _Font.Style);
                     // The group font is 3 points smaller than the main font.
-                    Font groupFont = FontFactory.CreateFont(_Font.FontFamily, (_Font.SizeInPoints - 3) * (DPI.X / _ScreenDPI), _Font.Style);
-                    Font wigTextFont = FontFactory.CreateFont(_WiggleScaleFont.FontFamily, _WiggleScaleFont.SizeInPoints * (DPI.X / _ScreenDPI), _WiggleScaleFont.Style);
+                    Font groupFont = FontFactory.CreateFont(_Font.FontFamily, (_Font.SizeInPoints - 3) * ((float)DPI.X / _ScreenDPI), _Font.Style);
+                    Font wigTextFont = FontFactory.CreateFont(_WiggleScaleFont.FontFamily, _WiggleScaleFont.SizeInPoints * ((float)DPI.X / _ScreenDPI), _WiggleScaleFont.Style);
 
                     // Sample number used to size the value columns. Each field gets the width of
                     // this negative five-digit number at the chosen decimals.

@@ -356,7 +356,7 @@ namespace Imaging.Reports.ReportObjects
             // on-screen proportion. Example: a 12 pt font with _ScreenDPI 96 drawn at DPI.X 600 is
             // created at 12 * 600 / 96 = 75 pt. Only DPI.X is used, so the horizontal resolution
             // sets the size for both axes.
-            Font newFont = FontFactory.CreateFont(_Font.FontFamily, _Font.SizeInPoints * (DPI.X / _ScreenDPI), _Font.Style);
+            Font newFont = FontFactory.CreateFont(_Font.FontFamily, _Font.SizeInPoints * ((float)DPI.X / _ScreenDPI), _Font.Style);
 
             // A zero width or height means the label has never been sized. It is sized once from
             // the measured text with 20% padding and stored in inches, so later draws keep this

@@ -173,7 +173,7 @@ namespace Imaging.Reports.ReportObjects
                 // The font is rebuilt on every draw, with its point size scaled by DPI.X relative
                 // to _ScreenDPI. The same ledger font therefore keeps its proportion on screen and
                 // on a higher-DPI printer.
-                Font font = FontFactory.CreateFont(this._LedgerFont.FontFamily, ((_LedgerFont.SizeInPoints) * (DPI.X / _ScreenDPI)), this._LedgerFont.Style);
+                Font font = FontFactory.CreateFont(this._LedgerFont.FontFamily, ((_LedgerFont.SizeInPoints) * ((float)DPI.X / _ScreenDPI)), this._LedgerFont.Style);
                 SizeF sizeLabel = g.MeasureString("TEST", font);
                 // Every row and divider position below is a whole multiple of this measured text
                 // height. Changing the font therefore moves the whole grid.

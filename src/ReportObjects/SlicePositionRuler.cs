@@ -180,9 +180,9 @@ namespace Imaging.Reports.ReportObjects
                             smalltick *= -1f;
                             largetick *= -1f;
                         }
-                        // DPI / screenDPI is integer division, so 300 / 96 gives 3, not 3.125, and
-                        // a DPI below screenDPI gives 0, which the fallback below replaces.
-                        float fontHeight = (float)(this._FontSize * (DPI / screenDPI));
+                        // The DPI / screenDPI factor is taken in floating point, so 300 / 96 gives
+                        // 3.125. A zero font size is replaced by the fallback below.
+                        float fontHeight = this._FontSize * ((float)DPI / screenDPI);
                         if (fontHeight <= 0f)
                         {
                             fontHeight = 6f;    // use this as a default value, correct values are read in with settings
