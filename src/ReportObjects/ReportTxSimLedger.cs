@@ -97,6 +97,16 @@ namespace Imaging.Reports.ReportObjects
         public override ReportObjectBase MakeCopy()
             {
             ReportTxSimLedger copy = new ReportTxSimLedger();
+            copy._CephWrap = _CephWrap;
+            copy._TxArnettData = _TxArnettData;
+            copy._ShowOPs = _ShowOPs;
+            copy._ImageNotes = _ImageNotes;
+            copy._FillBackground = _FillBackground;
+            copy._BackgroundColor = _BackgroundColor;
+            copy._LedgerLineWidth = _LedgerLineWidth;
+            copy._LedgerLineColor = _LedgerLineColor;
+            copy._LedgerFont = _LedgerFont;
+            copy._LedgerColor = _LedgerColor;
 
             return copy;
             }
@@ -163,7 +173,7 @@ namespace Imaging.Reports.ReportObjects
                 // The font is rebuilt on every draw, with its point size scaled by DPI.X relative
                 // to _ScreenDPI. The same ledger font therefore keeps its proportion on screen and
                 // on a higher-DPI printer.
-                Font font = FontFactory.CreateFont(this._LedgerFont.FontFamily, ((_LedgerFont.SizeInPoints) * (DPI.X / _ScreenDPI)), this._LedgerFont.Style);
+                Font font = FontFactory.CreateFont(this._LedgerFont.FontFamily, ((_LedgerFont.SizeInPoints) * ((float)DPI.X / _ScreenDPI)), this._LedgerFont.Style);
                 SizeF sizeLabel = g.MeasureString("TEST", font);
                 // Every row and divider position below is a whole multiple of this measured text
                 // height. Changing the font therefore moves the whole grid.
@@ -457,8 +467,9 @@ namespace Imaging.Reports.ReportObjects
                     // Each comma-separated token is compared whole and without regard to case.
                     // Unrecognised tokens are ignored, leaving Regular.
                     String[] styleParts = attStyle.Value.Split(",".ToCharArray());
-                    foreach (String s in styleParts)
+                    foreach (String part in styleParts)
                         {
+                        String s = part.Trim();
                         if (s.ToLower() == "bold")
                             fstyle |= FontStyle.Bold;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -156,6 +157,42 @@ namespace Imaging.Reports.Tests
             Assert.False(File.Exists(SaveTemplateDialog.GetTemplatesFilePath()));
         }
 
+        /// <summary>
+        /// File > Export Report, then File > Import Report of that file into another report.
+        /// </summary>
+        [Fact]
+        public void ExportedReportImportsBackWithItsPages()
+        {
+            string file = Path.Combine(_Dir, "summary.rpt");
+            Call(Report(new ReportObjectBase[] { new ReportLabel("Upper arch") }, new ReportObjectBase[0]), "ExportReportToFile", file);
+            // The file starts with the length of the report's XML and then that XML, with nothing
+            // after the document that would make a stricter XML parser refuse it.
+            using (BinaryReader reader = new BinaryReader(new DeflateStream(File.OpenRead(file), CompressionMode.Decompress)))
+                Assert.DoesNotContain((byte)0, reader.ReadBytes(reader.ReadInt32()));
+
+            ReportControl ctrl = Report();
+            Form message = null;
+            Timer timer = new Timer();
+            timer.Tick += delegate
+            {
+                timer.Stop();
+                message = Application.OpenForms[Application.OpenForms.Count - 1];
+                message.Close();
+            };
+            timer.Start();
+            Call(ctrl, "ImportReportFromFile", file);
+            timer.Dispose();
+
+            Assert.Null(message);
+            Assert.Equal(2, ctrl.GetPageList().Count);
+            Assert.Single(ctrl.GetPageList()[0].GetLabelObjects());
+        }
+
+        private static void Call(ReportControl ctrl, string method, string file)
+        {
+            typeof(ReportControl).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ctrl, new object[] { file });
+        }
+
         [Fact]
         public void SavedOldLayoutIsListedByTheOpenPathWithItsData()
         {
@@ -171,6 +208,14 @@ namespace Imaging.Reports.Tests
 
             Assert.Equal("Pano Check", name);
             Assert.Equal(data, fileMap[name]);
+
+            // A layout whose only slot starts away from the origin is centred on the page.
+            ReportControl ctrl = Report();
+            typeof(ReportControl).GetMethod("LoadOldLayout", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string), typeof(string), typeof(string) }, null)
+                .Invoke(ctrl, new object[] { "Pano Check,1,(1,2,50,40,100,80)", "", "Pano Check" });
+            ReportPage page = ctrl.GetPageList().Single();
+            ReportImage image = page.GetImageObjects().Single();
+            Assert.Equal(image.X, page.PageWidth - image.X - image.Width, 3);
         }
     }
 }
