@@ -328,15 +328,11 @@ namespace Imaging.Reports
                         rptPageSetup.PaperSizeIndex = -1;
                         XmlAttribute customWidthAttrib = paperElem.Attributes["Width"];
                         if (customWidthAttrib != null) {
-                            float width = 0;
-                            width = ParseFloat(customWidthAttrib.Value);
-                            rptPageSetup.PaperWidth = width;
+                            rptPageSetup.PaperWidth = ParseFloat(customWidthAttrib.Value);
                         }
                         XmlAttribute customHeightAttrib = paperElem.Attributes["Height"];
                         if (customHeightAttrib != null) {
-                            float height = 0;
-                            height = ParseFloat(customHeightAttrib.Value);
-                            rptPageSetup.PaperHeight = height;
+                            rptPageSetup.PaperHeight = ParseFloat(customHeightAttrib.Value);
                         }
                     }
                     else {
@@ -355,27 +351,19 @@ namespace Imaging.Reports
             if (marginElem != null) {
                 XmlAttribute topAttrib = marginElem.Attributes["Top"];
                 if (topAttrib != null) {
-                    float top = 0;
-                    top = ParseFloat(topAttrib.Value);
-                    rptPageSetup.MarginTop = top;
+                    rptPageSetup.MarginTop = ParseFloat(topAttrib.Value);
                 }
                 XmlAttribute bottomAttrib = marginElem.Attributes["Bottom"];
                 if (bottomAttrib != null) {
-                    float bottom = 0;
-                    bottom = ParseFloat(bottomAttrib.Value);
-                    rptPageSetup.MarginBottom = bottom;
+                    rptPageSetup.MarginBottom = ParseFloat(bottomAttrib.Value);
                 }
                 XmlAttribute leftAttrib = marginElem.Attributes["Left"];
                 if (leftAttrib != null) {
-                    float left = 0;
-                    left = ParseFloat(leftAttrib.Value);
-                    rptPageSetup.MarginLeft = left;
+                    rptPageSetup.MarginLeft = ParseFloat(leftAttrib.Value);
                 }
                 XmlAttribute rightAttrib = marginElem.Attributes["Right"];
                 if (rightAttrib != null) {
-                    float right = 0;
-                    right = ParseFloat(rightAttrib.Value);
-                    rptPageSetup.MarginRight = right;
+                    rptPageSetup.MarginRight = ParseFloat(rightAttrib.Value);
                 }
             }
 
