@@ -194,6 +194,8 @@ namespace Imaging.Reports
                   templateNames.Add(nameA.Value);
             }
          }
+         else
+            templateDoc.AppendChild(templateDoc.CreateElement("Templates"));
          // ct counts layouts actually written, so the template file is saved only when at least
          // one layout was imported or overwritten.
          int ct = 0;
@@ -250,8 +252,6 @@ namespace Imaging.Reports
                         templateDoc.DocumentElement.RemoveChild(olds[i]);
                   }
                }
-               // If the template file did not exist, templateDoc was never loaded and has no
-               // DocumentElement, so appending here throws.
                templateDoc.DocumentElement.AppendChild(n);
                Application.DoEvents();
                ct++;
