@@ -28,21 +28,21 @@ namespace Imaging.Reports.ReportObjects
 
          {
              // The device context must be released before the Graphics object is used again, so
-             // ReleaseHdc has to stay at the end of the constructor.
+             // ReleaseHdc comes before the resolution is read.
              IntPtr hdc = printerGraphics.GetHdc();
 
              mHardMarginX = GetDeviceCaps(hdc, PHYSICALOFFSETX);
              mHardmarhinY = GetDeviceCaps(hdc, PHYSICALOFFSETY);
+
+            //
+            // Release the handle we created
+            printerGraphics.ReleaseHdc(hdc);
 
 
             // Converts the physical offset from device pixels to hundredths of an inch, the
             // default GDI+ page unit for printing. For example, 75 pixels at 300 dpi gives 25.
             this.mHardMarginX = (int)((100.0 * (double)this.mHardMarginX) / (double)printerGraphics.DpiX);
             this.mHardmarhinY = (int)((100.0 * (double)this.mHardmarhinY) / (double)printerGraphics.DpiY);
-
-            //
-            // Release the handle we created
-            printerGraphics.ReleaseHdc(hdc);
         }
 
         public int HardMarginX
