@@ -617,7 +617,7 @@ namespace Imaging.Reports
 
                         if (image != null && image.GetType() == typeof(ReportObjects.ReportImage))
                         {
-                            output = ((ReportObjects.ReportImage)image).ImageTitle;
+                            output = new MisarioImageFooterInfo(((ReportObjects.ReportImage)image).LoadedImagePath).GetImageNotes().TrimEnd('\0');
                         }
                     }
                     if (output == "" && _CachedInfo.ContainsKey(code.ToLower()))
