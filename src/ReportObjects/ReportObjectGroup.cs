@@ -25,8 +25,7 @@ namespace Imaging.Reports.ReportObjects
         }
 
         /// <summary>
-        /// Children are shared with the copy, not copied, so editing a child through either group
-        /// affects both.
+        /// Each child is copied, so ungrouping or editing one group leaves the other as it was.
         /// </summary>
         public override ReportObjectBase MakeCopy()
         {
@@ -41,7 +40,7 @@ namespace Imaging.Reports.ReportObjects
             newObj.Locked = Locked;
             foreach (ReportObjectBase child in _ChildObjects)
             {
-                newObj.AddChildObject(child);
+                newObj.AddChildObject(child.MakeCopy());
             }
             return newObj;
         }
@@ -424,6 +423,9 @@ namespace Imaging.Reports.ReportObjects
             }
 
             XmlNodeList objList = objElement.SelectNodes("ReportObject");
+            // Saved children replace those a logo template gave the group.
+            if (objList.Count > 0)
+                _ChildObjects.Clear();
             foreach (XmlElement objElem in objList)
             {
                 XmlElement typeElem = objElem["Type"] as XmlElement;

@@ -257,13 +257,26 @@ namespace Imaging.Reports.ReportObjects
         /// <returns></returns>
         public override ReportObjectBase MakeCopy()
         {
-            // The shape type, arrow head settings and parent page are passed on; the other
-            // fields of the copy keep their constructor values.
+            // The copy gets what SaveToXml writes: the shape type, arrow head, position, end
+            // points, size, lock and line, and the parent page.
             ReportShape copy = new ReportShape(_ShapeType);
             copy._HeadWidth = _HeadWidth;
             copy._HeadLength = _HeadLength;
             copy._FilledHead = _FilledHead;
             copy._ParentPage = _ParentPage;
+            copy._XPos = _XPos;
+            copy._YPos = _YPos;
+            copy._ZOrder = _ZOrder;
+            copy._LineStartPoint = _LineStartPoint;
+            copy._LineEndPoint = _LineEndPoint;
+            copy._Width = _Width;
+            copy._Height = _Height;
+            copy._Locked = _Locked;
+            copy._AlwaysDeleteOnClusterSplit = _AlwaysDeleteOnClusterSplit;
+            copy._LineWidth = _LineWidth;
+            copy._LineStyle = _LineStyle;
+            copy._LineColor = _LineColor;
+            copy._FirstDraw = _FirstDraw;
             return copy;
         }
 

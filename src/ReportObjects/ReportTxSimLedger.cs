@@ -97,6 +97,13 @@ namespace Imaging.Reports.ReportObjects
         public override ReportObjectBase MakeCopy()
             {
             ReportTxSimLedger copy = new ReportTxSimLedger();
+            copy.SetParent(_ParentPage);
+            copy.X = X;
+            copy.Y = Y;
+            copy.Z = Z;
+            copy.Width = Width;
+            copy.Height = Height;
+            copy.Locked = Locked;
             copy._CephWrap = _CephWrap;
             copy._TxArnettData = _TxArnettData;
             copy._ShowOPs = _ShowOPs;
