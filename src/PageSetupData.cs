@@ -262,6 +262,7 @@ namespace Imaging.Reports
             // the printer rather than copied from this object.
             copy.DefaultPrinter = this.DefaultPrinter;
             copy.IsMisarioLayout = this.IsMisarioLayout;
+            copy.TemplateName = this.TemplateName;
             return copy;
         }
 
