@@ -222,6 +222,18 @@ namespace Imaging.Reports
                 }
             } //end label
 
+            // Without image slots the labels set the box, measured from the origin as they are
+            // placed.
+            if (tmpImageList.Count == 0)
+            {
+                veltalorMinX = 0;
+                veltalorMinY = 0;
+                foreach (LoadLayoutLabelInfo tmpLabel in veltalorLabelList)
+                {
+                    veltalorMaxX = Math.Max(veltalorMaxX, tmpLabel.X + tmpLabel.Width);
+                    veltalorMaxY = Math.Max(veltalorMaxY, tmpLabel.Y + tmpLabel.Height);
+                }
+            }
             
             // This is the union of all image slots in layout units. It sets the aspect ratio the
             // images keep on the page.
