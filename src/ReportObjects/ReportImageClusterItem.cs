@@ -162,6 +162,8 @@ namespace Imaging.Reports.ReportObjects
                 sharpcommand.Radius = 25;
                 sharpcommand.Threshold = 30;
                 sharpcommand.Run(ltimg);
+                if (mSharpenedImage != null)
+                    mSharpenedImage.Dispose();
                 mSharpenedImage = Leadtools.Drawing.RasterImageConverter.ConvertToImage(ltimg, Leadtools.Drawing.ConvertToImageOptions.None);
                 ltimg.Dispose();
             }
