@@ -479,7 +479,7 @@ namespace Imaging.Reports
 			BinaryReader br = null;
 			try
 			{
-				FileStream fs = new FileStream(_FileName, FileMode.Open);
+				FileStream fs = new FileStream(_FileName, FileMode.Open, FileAccess.Read);
 				fs.Seek(-26, SeekOrigin.End);
 				br = new BinaryReader(fs);
 				TGAFooter.DevDirOffset = br.ReadInt32();
@@ -510,8 +510,8 @@ namespace Imaging.Reports
 									br.Close();
 									return true;
 								}
-								devItem.size = 0;
 							}
+							devItem.size = 0;
 						}
 					}
 				}
@@ -661,7 +661,7 @@ namespace Imaging.Reports
 			BinaryReader br = null;
 			try
 			{
-				FileStream fs = new FileStream(_FileName, FileMode.Open);
+				FileStream fs = new FileStream(_FileName, FileMode.Open, FileAccess.Read);
 				fs.Seek(-26, SeekOrigin.End);
 				br = new BinaryReader(fs);
 				TGAFooter.DevDirOffset = br.ReadInt32();
@@ -845,10 +845,10 @@ namespace Imaging.Reports
 		public PerspectiveMatrix(byte[] data)
 		{
 			InitToIdentity();
-			// Buffers shorter than 130 bytes leave the identity values in place. The layout is 16
+			// Buffers shorter than 194 bytes leave the identity values in place. The layout is 16
 			// matrix doubles, then 4 absolute coordinates, then 4 image coordinates, then a 16-bit
 			// map type.
-			if (data.Length >= 130)
+			if (data.Length >= 194)
 			{
 				int offset = 0;
 				for (int n = 0; n < 4; n++)
@@ -1012,7 +1012,7 @@ namespace Imaging.Reports
 		{
 			// Returns null instead of an identity matrix, so callers can tell that the data was
 			// too short.
-			if (data.Length < 130)
+			if (data.Length < 194)
 				return null;
 
 			return new PerspectiveMatrix(data);

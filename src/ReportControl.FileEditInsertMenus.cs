@@ -83,7 +83,7 @@ namespace Imaging.Reports
                                 compFile.Write( filenameBuffer, 0, filenameBuffer.Length );
 
                                 // export the file data
-                                FileStream file = new FileStream( reportImage.HiResImagePath, FileMode.Open );
+                                FileStream file = new FileStream( reportImage.HiResImagePath, FileMode.Open, FileAccess.Read );
                                 byte[] fileBuffer = new byte[ file.Length ];
                                 filenameBufferSizeBytes = BitConverter.GetBytes( fileBuffer.Length );
                                 compFile.Write( filenameBufferSizeBytes, 0, filenameBufferSizeBytes.Length );

@@ -2128,7 +2128,7 @@ namespace Imaging.Reports.ReportObjects
                     // When the source file exists, its bytes are embedded as they are and tagged
                     // HiRes. Otherwise the preview is JPEG-encoded and tagged LoRes.
                     if (aci.HiResPath != "" && System.IO.File.Exists(aci.HiResPath)) {
-                        FileStream fis = new FileStream(aci.HiResPath, System.IO.FileMode.Open);
+                        FileStream fis = new FileStream(aci.HiResPath, System.IO.FileMode.Open, FileAccess.Read);
                         byte[] data = new byte[fis.Length];
                         fis.Read(data, 0, data.Length);
                         fis.Close();
