@@ -133,6 +133,7 @@ namespace Imaging.Reports.Tests
             Assert.True(reader.GetDevData(VeltalorFooterTag.NEW_LM_TAG, out data));
             Assert.Equal(new byte[] { 1, 2, 3, 4 }, data);
             Assert.True(reader.ImageHasCephData());
+            Assert.True(reader.ImageHasAnnotationsOrMeasurements());
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Imaging.Reports;
 using Imaging.Reports.ReportObjects;
@@ -83,6 +84,23 @@ namespace Imaging.Reports.Tests
             label.Text = "{ageinyears} {agemodmonths} {ageinmonths}";
             int[] age = label.ParsedText.Split(' ').Select(int.Parse).ToArray();
             Assert.Equal(age[0] * 12 + age[1], age[2]);
+
+            // A label linked to an image shows the notes that the image's footer holds.
+            string path = Path.Combine(_Dir, "pano.png");
+            using (Bitmap bmp = Solid(20, 20, Color.White))
+                bmp.Save(path, ImageFormat.Png);
+            new MisarioImageFooterInfo(path).SetDevData(VeltalorFooterTag.NOTES_TAG, Encoding.ASCII.GetBytes("Check molars\0"));
+            ReportPage page = new ReportPage(null);
+            ReportImage image = new ReportImage(Guid.Empty);
+            image.LoadImageFromFile(path);
+            page.AddReportObject(image);
+            page.AddReportObject(label);
+            label.LinkedImageID = image.ID;
+            label.Text = "{imagenotes}";
+            using (Bitmap bmp = new Bitmap(10, 10))
+            using (Graphics g = Graphics.FromImage(bmp))
+                label.Draw(g, new Point(96, 96), false);
+            Assert.Equal("Check molars", label.ParsedText);
         }
 
         [Fact]

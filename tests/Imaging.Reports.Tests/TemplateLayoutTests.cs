@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -216,6 +217,55 @@ namespace Imaging.Reports.Tests
             ReportPage page = ctrl.GetPageList().Single();
             ReportImage image = page.GetImageObjects().Single();
             Assert.Equal(image.X, page.PageWidth - image.X - image.Width, 3);
+
+            // Defaults without image slots: the labels alone are fitted to the page.
+            ZalneDor.SetIniString("Page Setup Defaults", "Labels", "x,(n1|Hello|Arial,90,0,400,|||100,50,200,40)");
+            typeof(ReportControl).GetMethod("LoadOldLayout", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string), typeof(string), typeof(string) }, null)
+                .Invoke(ctrl, new object[] { "", "Page Setup Defaults", "" });
+            ReportLabel label = ctrl.GetPageList().Single().GetLabelObjects().Single();
+            Assert.Equal(5, label.Width / label.Height, 3);
+
+            // Tools > Import INI layouts makes the templates file that is missing.
+            typeof(ReportControl).GetMethod("mnuToolsImportINI_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ctrl, new object[] { null, EventArgs.Empty });
+            Assert.Contains("Name=\"Pano Check\"", File.ReadAllText(Path.Combine(_Dir, "VeltalorReportTemplates.xml")));
+        }
+
+        /// <summary>
+        /// A copy of a group, as a split list's continuation page takes it, keeps its children
+        /// where they were when the other group is ungrouped.
+        /// </summary>
+        [Fact]
+        public void CopiedGroupKeepsItsChildrenWhenTheOtherIsUngrouped()
+        {
+            ReportTxSimLedger ledger = new ReportTxSimLedger();
+            ledger.X = 1;
+            ledger.Y = 0.5f;
+            ledger.Width = 2;
+            ledger.Height = 1;
+            ReportShape line = new ReportShape(ReportShapeType.Line);
+            line.StartPoint = new PointF(0.5f, 0.5f);
+            line.EndPoint = new PointF(3, 1.5f);
+            ReportObjectGroup group = new ReportObjectGroup();
+            PageSetupData setup = new PageSetupData();
+            setup.PaperSizeIndex = -1;
+            setup.PaperWidth = 4;
+            setup.PaperHeight = 2;
+            group.PageSetup = setup;
+            group.X = 1;
+            group.Y = 1;
+            group.Width = 2;
+            group.Height = 1;
+            group.AddChildObject(ledger);
+            group.AddChildObject(line);
+            Report(new ReportObjectBase[] { group });
+            ReportObjectGroup copy = (ReportObjectGroup)group.MakeCopy();
+
+            group.Ungroup();
+
+            ReportObjectBase copied = copy.GetChildObjects()[0];
+            Assert.Equal(new RectangleF(1, 0.5f, 2, 1), new RectangleF(copied.X, copied.Y, copied.Width, copied.Height));
+            Assert.Equal(new PointF(3, 1.5f), ((ReportShape)copy.GetChildObjects()[1]).EndPoint);
         }
     }
 }
