@@ -87,7 +87,6 @@ namespace Imaging.Reports
         public PageSetupData GetPageSetupData()
         {
             PageSetupData psd = _Data.MakeCopy();
-            psd.TemplateName = _Data.TemplateName;
             psd.Orientation = rbPortrait.Checked ? PageOrientation.Portrait : PageOrientation.Landscape;
             psd.Units = rbInches.Checked ? PageUnit.Inches : PageUnit.Millimeter;
 
